@@ -234,6 +234,7 @@ public class GameController : MonoBehaviour
         }
 
         SpawnMelnica();
+        highScoreTextMenu.text = sData.highScore + "m";
 
         Time.timeScale = 1f;
         Fading();
@@ -1340,7 +1341,7 @@ public class GameController : MonoBehaviour
         }
     }
 
-    void GodModeCheck()
+    public void GodModeCheck()
     {
         if (toggleGod.isOn == true)
         {

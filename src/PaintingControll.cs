@@ -22,6 +22,7 @@ public class PaintingControll : MonoBehaviour
     void Awake()
     {
         instance = this;
+        foreach (GameObject b in balons) colorStatus[b.GetComponent<BalonControll>().id] = b.GetComponent<BalonControll>().balloonImage == RedBalloon ? 2 : 0;
     }
     // Use this for initialization
     void Start()

@@ -68,6 +68,9 @@ public class ShopManager : MonoBehaviour
         if (instance == null)
         {
             instance = this;
+            foreach (ShopItemObject item in shopItems) itemsStatus[item.id] = 0;
+            foreach (ShopItemObject item in singles) singleItemsStatus[item.id] = 0;
+            slotStatus[0] = slotStatus[1] = -1;
         }
         else
         {
