@@ -278,11 +278,11 @@ namespace UnityEngine
         {
             if (g.prefab) return;
             g.prefab = true;
-            objects.Remove(g);
+            RemoveRef(objects, g);
             prefabs.Add(g);
             foreach (Component c in g.components)
             {
-                comps.Remove(c);
+                RemoveRef(comps, c);
                 if (c is MonoBehaviour b) { b.live = false; StopRoutines(b); }
             }
             foreach (Transform child in g.transform.children) ToPrefab(child.gameObject);
@@ -313,13 +313,13 @@ namespace UnityEngine
                 foreach (Transform child in g.transform.children.ToArray()) Kill(child.gameObject);
                 foreach (Component c in g.components) Gone(c);
                 Transform parent = g.transform.parent;
-                if (parent != null && !parent.gone) parent.children.Remove(g.transform);
+                if (parent != null && !parent.gone) RemoveRef(parent.children, g.transform);
             }
             else if (obj is Component c)
             {
                 if (c is Transform) return; // a transform goes only with its object
                 Gone(c);
-                c.go.components.Remove(c);
+                RemoveRef(c.go.components, c);
             }
             else obj.gone = true;
         }
@@ -328,6 +328,13 @@ namespace UnityEngine
         {
             c.gone = true;
             if (c is MonoBehaviour b) { b.live = false; StopRoutines(b); }
+        }
+
+        // By reference: destroyed objects all compare equal to null.
+        internal static void RemoveRef<T>(List<T> list, T item) where T : class
+        {
+            int i = list.FindIndex(x => ReferenceEquals(x, item));
+            if (i >= 0) list.RemoveAt(i);
         }
 
         static void Purge()

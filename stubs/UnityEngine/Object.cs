@@ -193,7 +193,7 @@ namespace UnityEngine
 
         internal void Link(Transform p)
         {
-            parentT?.children.Remove(this);
+            if (parentT != null) Engine.RemoveRef(parentT.children, this);
             parentT = p;
             p?.children.Add(this);
         }

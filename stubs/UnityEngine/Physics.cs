@@ -110,7 +110,7 @@ namespace UnityEngine
                 if (c is Rigidbody2D body && !body.gone && Engine.Live(body.gameObject)) body.Move(dt);
 
             List<Collider2D> cols = Colliders();
-            var now = new List<(Collider2D, Collider2D)>();
+            var now = new List<(Collider2D a, Collider2D b)>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
                 {
@@ -124,20 +124,24 @@ namespace UnityEngine
                 }
 
             foreach (var pair in contacts.ToArray())
-                if (!now.Contains(pair))
+                if (IndexOf(now, pair) < 0)
                 {
-                    contacts.Remove(pair);
+                    contacts.RemoveAt(IndexOf(contacts, pair));
                     Tell(pair.a, "OnTriggerExit2D", pair.b);
                     Tell(pair.b, "OnTriggerExit2D", pair.a);
                 }
             foreach (var pair in now)
             {
-                string message = contacts.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
-                if (message == "OnTriggerEnter2D") contacts.Add(pair);
-                Tell(pair.Item1, message, pair.Item2);
-                Tell(pair.Item2, message, pair.Item1);
+                bool stay = IndexOf(contacts, pair) >= 0;
+                if (!stay) contacts.Add(pair);
+                Tell(pair.a, stay ? "OnTriggerStay2D" : "OnTriggerEnter2D", pair.b);
+                Tell(pair.b, stay ? "OnTriggerStay2D" : "OnTriggerEnter2D", pair.a);
             }
         }
+
+        // By reference: destroyed colliders all compare equal to null.
+        static int IndexOf(List<(Collider2D a, Collider2D b)> list, (Collider2D a, Collider2D b) pair) =>
+            list.FindIndex(p => ReferenceEquals(p.a, pair.a) && ReferenceEquals(p.b, pair.b));
 
         static void Tell(Collider2D self, string message, Collider2D other)
         {

@@ -1,0 +1,61 @@
+// Job 19: saving and loading (DataControll), and the save files' rules.
+using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine;
+
+public class SaveTests : GameTest
+{
+    [Fact]
+    public void ProgressShopColoursQuestsTutorialsAndAdTimerComeBackOnTheNextStart()
+    {
+        LoadGamePlay();
+        Data.coinsGD = 500;
+        Data.highScore = 312;
+        Data.starsGS = 4;
+        ShopManager.instance.itemsStatus[1] = 1;
+        ShopManager.instance.singleItemsStatus[20] = 2;
+        PaintingControll.instance.colorStatus[1] = 1;
+        QuestManager.instance.currentLvl = 3;
+        QuestManager.instance.currentLvlStar = 2;
+        QuestManager.instance.questIndexes = new[] { 3, 1, 2 };
+        QuestManager.instance.quests[1].currentAmount = 4;
+        QuestManager.instance.tutorialsStatus[2] = 0;
+        AdsController.instance.timerLeft = 1000f;
+
+        Assert.Equal("", Host.Do("pause"));
+        Assert.True(File.Exists(Path.Combine(saveDir, "norrovo.dat")));
+        Assert.True(File.Exists(Path.Combine(saveDir, "jalnetix.dat")));
+
+        Engine.Reset();
+        Scenes.Register();
+        LoadGamePlay();
+
+        Assert.True(DataControll.instance.isData);
+        Assert.Equal(500, Data.coinsGD);
+        Assert.Equal(312, Data.highScore);
+        Assert.Equal("312m", Game.highScoreTextMenu.text);
+        Assert.Equal("500", CashController.instance.coinText1.text);
+        Assert.Equal(1, ShopManager.instance.itemsStatus[1]);
+        Assert.Equal(2, ShopManager.instance.singleItemsStatus[20]);
+        Assert.Equal(1, PaintingControll.instance.colorStatus[1]);
+        Assert.Equal(3, QuestManager.instance.currentLvl);
+        Assert.Equal(2, QuestManager.instance.currentLvlStar);
+        Assert.Equal(new[] { 3, 1, 2 }, QuestManager.instance.questIndexes);
+        Assert.Equal(4, QuestManager.instance.quests[1].currentAmount);
+        Assert.Equal(4, QuestManager.instance.currentQuest);
+        Assert.True(StagesController.instance.tutorials[2].GetComponent<TutorialsControll>().dontShowAgain);
+        Assert.InRange(AdsController.instance.timerLeft, 990f, 1000f);
+    }
+
+    [Fact]
+    public void SaveFileHoldingAForeignTypeIsRefused()
+    {
+        LoadGamePlay();
+        using (FileStream file = File.Create(Path.Combine(saveDir, "norrovo.dat")))
+            new BinaryFormatter().Serialize(file, new System.Collections.ArrayList { 900 });
+
+        Assert.Throws<SerializationException>(() => DataControll.instance.Load());
+        Assert.Equal(0, Data.coinsGD);
+    }
+}
