@@ -30,7 +30,7 @@ public class MenuSceneTests : GameTest
     [Fact]
     public void MenuHelpersLoadScenesOpenUrlsSwitchCamerasAndReset()
     {
-        Assert.Single(Engine.Objects.Where(o => o.name == "MenuUI(Clone)"));
+        Assert.Single(Engine.Objects, o => o.name == "MenuUI(Clone)");
 
         Click("NextCamera");
         Assert.Equal("SideCamera", Host.Find("CameraName").GetComponent<UnityEngine.UI.Text>().text);
