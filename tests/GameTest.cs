@@ -18,8 +18,10 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
+        string[] errors = Engine.Errors.ToArray();
         Engine.Reset();
         if (Directory.Exists(saveDir)) Directory.Delete(saveDir, true);
+        Assert.Empty(errors); // no exception thrown in a frame
     }
 
     protected static GameController Game => GameController.instance;
