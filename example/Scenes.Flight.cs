@@ -34,8 +34,8 @@ public static partial class Scenes
             bg.AddComponent<RepeatingBg>();
             backgrounds.startLocations[i] = Sprite(bg, i == 0 ? "StartLocation" : "Location0");
         }
-        // Passed bombs, coins, arrows and bomb walls go at -25; the rest (menu ground, rope, stage
-        // extras) at -30. Both lie below the lowest place of the balloon (-19 after a fall).
+        // Below the screen (y -16): passed bombs, coins, arrows and bomb walls go at -25; the rest
+        // (menu ground, rope, stage extras) at -30.
         Box(Add<Destroyer>("Destroyer", world).gameObject, 30f, 2f).transform.position = new Vector2(0f, -25f);
         Box(Add<OtherDestroyer>("OtherDestroyer", world).gameObject, 30f, 2f).transform.position = new Vector2(0f, -30f);
         foreach (string side in new[] { "LeftSide", "RightSide" })

@@ -164,6 +164,7 @@ namespace UnityEngine
                     if (left <= 1e-4f) { MarkDying(obj); doomed.Add(obj); timed.RemoveAt(i--); }
                     else timed[i] = (obj, left);
                 }
+                Physics2D.Leave();
                 foreach (Object o in doomed) Kill(o);
                 doomed.Clear();
                 Purge();

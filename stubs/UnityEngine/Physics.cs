@@ -139,6 +139,18 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Before destroyed objects go, their contacts part: both sides hear it while they still exist.</summary>
+        internal static void Leave()
+        {
+            foreach (var pair in contacts.ToArray())
+                if (pair.a.gameObject.dying || pair.b.gameObject.dying)
+                {
+                    contacts.RemoveAt(IndexOf(contacts, pair));
+                    Tell(pair.a, "OnTriggerExit2D", pair.b);
+                    Tell(pair.b, "OnTriggerExit2D", pair.a);
+                }
+        }
+
         // By reference: destroyed colliders all compare equal to null.
         static int IndexOf(List<(Collider2D a, Collider2D b)> list, (Collider2D a, Collider2D b) pair) =>
             list.FindIndex(p => ReferenceEquals(p.a, pair.a) && ReferenceEquals(p.b, pair.b));
