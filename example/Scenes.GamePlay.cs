@@ -55,7 +55,7 @@ public static partial class Scenes
         GameObject melnica = Prefab("Melnica", "Melnica");
         Sprite(melnica);
 
-        startBalloon = Obj("StartBalloon", world, new Vector2(0f, -6f), "StartBalloon");
+        startBalloon = Obj("StartBalloon", world, new Vector2(0f, -10f), "StartBalloon");
         Sprite(startBalloon, "RedBalloon");
         Body(startBalloon);
         startBalloon.AddComponent<BalloonItems>().item = Sprite(Obj("Item", startBalloon, Vector2.zero));
@@ -63,15 +63,17 @@ public static partial class Scenes
         GameObject link = Prefab("Link", "Link");
         link.AddComponent<HingeJoint2D>();
         Body(link);
-        Box(link, 0.4f, 4f);
+        Box(link, 0.4f, 3f);
         Rope rope = Add<Rope>("Rope", world, "PartOfRope");
-        rope.transform.position = new Vector2(0f, -9f);
-        rope.root = Obj("RopeRoot", world, new Vector2(0f, -11f), "PartOfRope");
+        rope.transform.position = new Vector2(0f, -12.5f);
+        rope.root = Obj("RopeRoot", world, new Vector2(0f, -14f), "PartOfRope");
         Body(rope.root, RigidbodyType2D.Static);
         rope.linkPrefab = link;
         rope.endLink = endLink;
 
-        gameBalloon = Obj("Balloon", world, new Vector2(0f, -8f), "balloon", false);
+        // The flying balloon waits under the one on the rope: cutting the rope (RopeCutter) makes it
+        // climb from there, as RestartLevel does.
+        gameBalloon = Obj("Balloon", world, new Vector2(0f, -8f), "balloon");
         Sprite(gameBalloon, "RedBalloon");
         balloon = Body(gameBalloon, RigidbodyType2D.Dynamic);
         gameBalloon.AddComponent<PolygonCollider2D>().size = new Vector2(1.5f, 2f);

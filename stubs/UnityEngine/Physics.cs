@@ -88,11 +88,12 @@ namespace UnityEngine
     {
         internal static readonly List<(Collider2D a, Collider2D b)> contacts = new List<(Collider2D, Collider2D)>();
 
-        /// <summary>With a zero direction: the first collider whose box holds the point.</summary>
+        /// <summary>With a zero direction: the collider whose box holds the point, the last made on top.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
-            foreach (Collider2D c in Colliders())
-                if (c.Holds(origin, out _, out _)) return new RaycastHit2D { collider = c };
+            List<Collider2D> cols = Colliders();
+            for (int i = cols.Count - 1; i >= 0; i--)
+                if (cols[i].Holds(origin, out _, out _)) return new RaycastHit2D { collider = cols[i] };
             return default;
         }
 

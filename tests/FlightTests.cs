@@ -1,0 +1,290 @@
+// Jobs 2-11 and 22: the game menu, take-off, steering, the flight through the stages, coins, bombs
+// and near misses, challenges, tutorials, pause, death and revive, restart, records; and the rules
+// the flight rests on.
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class FlightTests : GameTest
+{
+    public FlightTests() => LoadGamePlay();
+
+    static Rigidbody2D Balloon => Game.balloon;
+
+    static GameObject Spawn(GameObject prefab, Vector2 at) => Object.Instantiate(prefab, at, Quaternion.identity);
+
+    [Fact]
+    public void MenuBalloonWaitsOnItsRopeInGustsWithSavedCoinsAndHighScore()
+    {
+        Data.coinsGD = 123;
+        Data.highScore = 456;
+        DataControll.instance.Save();
+        Engine.Reset();
+        Scenes.Register();
+        LoadGamePlay();
+        Assert.Equal("123", CashController.instance.coinText1.text);
+        Assert.Equal("456m", Game.highScoreTextMenu.text);
+        Assert.Equal(45, GameObject.FindGameObjectsWithTag("Link").Length);
+
+        Rigidbody2D start = GameObject.FindGameObjectWithTag("StartBalloon").GetComponent<Rigidbody2D>();
+        Engine.Run(4.8f);
+        Assert.Equal(0f, start.velocity.x);
+        Assert.Equal(RigidbodyType2D.Dynamic, start.bodyType);
+        Engine.Run(0.4f);
+        Assert.InRange(Mathf.Abs(start.velocity.x), 4f, 7f);
+        Assert.NotEqual(0f, GameObject.FindGameObjectWithTag("Melnica").transform.eulerAngles.z);
+    }
+
+    [Fact]
+    public void TapToFlyClimbsToFlyingHeightThenScoresInMetres()
+    {
+        TakeOff();
+        Assert.Null(GameObject.FindGameObjectWithTag("StartBalloon"));
+        Assert.InRange(Balloon.position.y, -5.2f, -4.5f);
+        Assert.True(Game.IntGamePlay.activeSelf && Game.controllers.activeSelf);
+        float score = Game.score;
+        Engine.Run(1f);
+        Assert.InRange(Game.score - score, 4f, 7f);
+        Assert.EndsWith("m", Game.scoreText.text);
+    }
+
+    [Fact]
+    public void CuttingTwoRopeLinksTakesOff()
+    {
+        Engine.Run(1f);
+        Assert.Equal("", Host.Do("drag 300 210 780 210"));
+        Assert.True(Game.click || Game.gamePlay);
+        RunUntil(() => Game.gamePlay, 5f);
+        Assert.InRange(Balloon.position.y, -5.2f, -4.5f);
+    }
+
+    [Fact]
+    public void SteeringMovesAndTiltsAndSwipesBoost()
+    {
+        TakeOff();
+        Assert.Equal("", Host.Do("down Left"));
+        Engine.Run(0.5f);
+        Assert.True(Balloon.position.x < -0.5f);
+        Assert.InRange(Game.balloon.transform.eulerAngles.z, 0.1f, 45f);
+        Assert.Equal("", Host.Do("up Left"));
+
+        Balloon.position = new Vector2(5f, Balloon.position.y);
+        Engine.Frame();
+        Assert.True(Balloon.velocity.x < 0f); // pushed back from the edge
+
+        float speed = Game.flyingSpeed;
+        Host.Swipe(0f, 20f); // too short to count
+        Assert.Equal(200, Game.swipesCounter);
+        Host.Swipe(0f, 300f);
+        Assert.Equal(199, Game.swipesCounter);
+        Assert.Equal(1, Game.currentSwipeCounter);
+        Assert.True(Game.flyingSpeed > speed);
+        Engine.Run(2f);
+        Host.Swipe(0f, -300f);
+        Assert.Equal(198, Game.swipesCounter);
+    }
+
+    [Fact]
+    public void StageSpawnsObstaclesAndCoinsSpeedsUpScrollsAndRemovesWhatPassed()
+    {
+        TakeOff();
+        Assert.Equal("", Host.Do("toggle God"));
+        Assert.True(Game.god);
+        Vector2 background = Game.bgs[0].transform.position;
+        RunUntil(() => GameObject.FindGameObjectWithTag("NearBomb") != null, 5f);
+        GameObject bomb = GameObject.FindGameObjectWithTag("NearBomb");
+        RunUntil(() => bomb == null, 10f);
+        RunUntil(() => GameObject.FindGameObjectWithTag("Coins") != null, 25f);
+        RunUntil(() => Game.score > 52f, 20f);
+        Assert.True(Game.currentSpeed > StagesController.instance.stagesSpeeds[0]);
+        Assert.NotEqual(background, (Vector2)Game.bgs[0].transform.position);
+        Assert.True(Game.isAlive);
+    }
+
+    [Fact]
+    public void CoinsAddUpBombsEndTheFlightAndNearMissesCount()
+    {
+        TakeOff();
+        GameObject wave = Spawn(StagesController.instance.coinStyles1[0], Balloon.position);
+        Engine.Run(0.5f);
+        Assert.True(Data.coinsPR > 0);
+
+        // A bomb passed close by: its wide zone overlaps the balloon, the bomb does not.
+        Spawn(StagesController.instance.stageObstacles[0], Balloon.position + new Vector2(3f, 4f));
+        GameObject exploded = Spawn(StagesController.instance.stageObstacles[0], Balloon.position + new Vector2(-3f, 4f));
+        exploded.GetComponentInChildren<BombScript>().exploded = true;
+        RunUntil(() => Data.nearBombPR > 0, 3f);
+        Engine.Run(1f);
+        Assert.Equal(1, Data.nearBombPR);
+        Assert.Equal(1, Data.maxNearBombInRowPR);
+        Assert.Equal(1, global::Balloon.instance.nearBombs);
+
+        Game.god = true;
+        GameObject hit = Spawn(StagesController.instance.stageObstacles[0], Balloon.position);
+        Engine.Frame();
+        Assert.True(hit.GetComponentInChildren<BombScript>().exploded);
+        Assert.True(Game.isAlive);
+        Object.Destroy(hit);
+        Game.god = false;
+        Spawn(StagesController.instance.stageObstacles[0], Balloon.position);
+        Engine.Frame();
+        Assert.False(Game.isAlive);
+        Assert.Equal(0, global::Balloon.instance.nearBombs);
+    }
+
+    [Fact]
+    public void BalanceChallengeRaisesTheBonusAndTheNextStageStartsWithItsSpeed()
+    {
+        TakeOff();
+        Game.god = true;
+        RunUntil(() => StagesController.instance.onGradient, 60f);
+        Assert.Equal(1, StagesController.instance.currentGradient);
+        RunUntil(() => GameObject.FindGameObjectWithTag("BalanceObj") != null, 1f);
+        RunUntil(() => StagesController.instance.currentStage == 2, 60f);
+        Assert.Equal(1.5f, AnimationController.instance.gradientBonus);
+        Assert.Equal(1, Data.successfulGradientPassedPR);
+        RunUntil(() => Game.flyingSpeed == StagesController.instance.stagesSpeeds[1], 10f);
+        Assert.Equal(1, RandomSpawner.instance.obstacleCounter);
+    }
+
+    [Fact]
+    public void TutorialPausesSkipClosesAndDontShowAgainIsKept()
+    {
+        TakeOff(tutorials: true);
+        Engine.Frame();
+        Assert.True(StagesController.instance.IntTutorial.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal("", Host.Do("toggle DontShowAgain"));
+        Click("SkipTutorial");
+        Assert.True(StagesController.instance.tutorials[0].GetComponent<TutorialsControll>().dontShowAgain);
+        Assert.Equal(0, QuestManager.instance.tutorialsStatus[0]);
+
+        Engine.Frame(); // the second tutorial (boosts) follows
+        Assert.True(StagesController.instance.IntTutorial.activeSelf);
+        Click("SkipTutorial");
+        Assert.False(StagesController.instance.IntTutorial.activeSelf);
+        Assert.False(StagesController.instance.tutorials[1].GetComponent<TutorialsControll>().dontShowAgain);
+        RunUntil(() => Time.timeScale == 1f, 3f);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Tutorials"));
+    }
+
+    [Fact]
+    public void PauseFreezesWithQuestsAndResumeCountsDown()
+    {
+        TakeOff();
+        Assert.Equal("", Host.Do("key Escape"));
+        Assert.True(Game.isPause);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(QuestManager.instance.activeQuests[0].description, QuestManager.instance.inPauseQuestSlots[0].GetComponent<QuestSlot>().description.text);
+        float score = Game.score;
+        Engine.Run(1f);
+        Assert.Equal(score, Game.score);
+
+        Click("Resume");
+        Assert.False(Game.isPause);
+        Assert.Equal(0f, Time.timeScale);
+        RunUntil(() => Time.timeScale == 1f, 3f);
+
+        Assert.Equal("", Host.Do("pause"));
+        Assert.True(Game.isPause && Game.IntPause.activeSelf);
+        Assert.True(File.Exists(Path.Combine(saveDir, "jalnetix.dat")));
+    }
+
+    [Fact]
+    public void DeathOffersReviveThenShowsCoinsTimesBonusTimesCoefficient()
+    {
+        Data.coinsGD = 300;
+        TakeOff();
+        Game.isAlive = false;
+        Engine.Frame();
+        Assert.True(Game.IntRevive.activeSelf);
+        Click("ReviveCoins");
+        Assert.Equal(100, Data.coinsGD);
+        RunUntil(() => Game.gamePlay && !Game.preGamePlay, 10f);
+        Assert.True(Game.isAlive);
+        Assert.False(Game.IntRevive.activeSelf);
+
+        Data.coinsPR = 40;
+        AnimationController.instance.gradientBonus = 1.5f;
+        ShopManager.instance.moneyCoef = 2;
+        Game.score = 312.9f;
+        Game.isAlive = false;
+        RunUntil(() => Game.IntDeath.activeSelf, 5f);
+        Assert.Equal("120", Game.coinsText.text);
+        Assert.Equal(220, Data.coinsGD);
+        Assert.Equal(312, Data.highScore);
+        Assert.True(Game.highScoreText.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void RestartFliesAgainFromTheGroundAndMenuSavesAndReloadsTheTitle()
+    {
+        TakeOff();
+        Data.coinsPR = 5;
+        Game.isAlive = false;
+        Engine.Frame();
+        Click("SkipRevive");
+        RunUntil(() => Game.IntDeath.activeSelf, 5f);
+        Click("Restart");
+        Assert.Equal(0, Data.coinsPR);
+        Assert.Equal(1, StagesController.instance.currentStage);
+        Assert.InRange(Game.score, 0f, 1f);
+        RunUntil(() => Game.gamePlay, 5f);
+        Assert.True(Game.isAlive);
+        Assert.InRange(Balloon.position.y, -5.2f, -4.5f);
+
+        Game.isAlive = false;
+        Engine.Frame();
+        Click("SkipRevive");
+        RunUntil(() => Game.IntDeath.activeSelf, 5f);
+        Click("Menu");
+        Engine.Frame();
+        Assert.Equal("Menu", SceneManager.GetSceneAt(0).name);
+        Assert.True(File.Exists(Path.Combine(saveDir, "norrovo.dat")));
+    }
+
+    [Fact]
+    public void FinishedQuestShowsItsBannerGivesStarsAndIsReplacedAfterAFullDeath()
+    {
+        TakeOff();
+        Game.isAlive = false;
+        Engine.Frame();
+        Click("SkipRevive");
+        RunUntil(() => Game.IntDeath.activeSelf, 5f);
+        QuestObject first = QuestManager.instance.quests[0];
+        Assert.True(first.isCompleted);
+        Assert.Equal(first.description, AnimationController.instance.CompleteSlotInGame.GetComponentInChildren<Text>().text);
+        Assert.True(QuestManager.instance.completeQuestSlots[0].activeSelf);
+        Engine.Run(1f);
+        Assert.Equal(1, QuestManager.instance.currentLvlStar);
+        Assert.Equal(1, Data.starsGS);
+
+        Click("Menu");
+        Assert.Equal(3, QuestManager.instance.questIndexes[0]);
+        Assert.Equal(1, Data.missionCompletedGS);
+    }
+
+    [Fact]
+    public void TopSpeedIsKeptAsRecord()
+    {
+        TakeOff();
+        Engine.Run(1f);
+        Assert.Equal(Game.flyingSpeed, Data.maxSpeedPR);
+        Assert.True(Data.maxSpeedPR >= StagesController.instance.stagesSpeeds[0]);
+    }
+
+    [Fact]
+    public void ReviveNeedsCoinsAndTheCoinButtonMoreThan250()
+    {
+        Data.coinsGD = 250;
+        TakeOff();
+        Game.isAlive = false;
+        Engine.Frame();
+        Assert.StartsWith("no active button", Host.Click("ReviveCoins"));
+        Data.coinsGD = 150;
+        ItemsFunctionality.instance.Reviver(2);
+        Assert.Equal(150, Data.coinsGD);
+        RunUntil(() => Game.IntDeath.activeSelf, 5f);
+    }
+}
