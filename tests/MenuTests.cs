@@ -2,6 +2,7 @@
 // the colours, the store and the menu ad.
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -143,6 +144,20 @@ public class MenuTests : GameTest
         Assert.Equal(Data.coinsGD, Data.coinsEarnGS);
         Assert.InRange(AdsController.instance.timerLeft, 35000f, 45000f);
         Assert.False(Game.isRewardingMenu);
+
+        // The timer counts while the game is closed: the next start takes off the time since the save.
+        AdsController.instance.timerLeft = 1000f;
+        DataControll.instance.Save();
+        string file = Path.Combine(saveDir, "norrovo.dat");
+        BinaryFormatter formatter = new BinaryFormatter();
+        Data saved;
+        using (FileStream stream = File.OpenRead(file)) saved = (Data)formatter.Deserialize(stream);
+        saved.tempDate = System.DateTime.Now.AddSeconds(-600).ToBinary().ToString();
+        using (FileStream stream = File.Create(file)) formatter.Serialize(stream, saved);
+        Engine.Reset();
+        Scenes.Register();
+        LoadGamePlay();
+        Assert.InRange(AdsController.instance.timerLeft, 390f, 400f);
     }
 
     [Fact]
