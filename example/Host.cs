@@ -152,9 +152,13 @@ public static class Host
         foreach (GameObject go in Engine.Objects.Where(g => g.activeInHierarchy))
         {
             Text text = go.GetComponent<Text>();
-            if (text != null && text.text.Length > 0) s.AppendLine(go.name + ": " + text.text.Replace("\n", " "));
+            bool onButton = go.transform.parent != null && go.transform.parent.GetComponent<Button>() != null;
+            if (text != null && text.text.Length > 0 && !onButton) s.AppendLine(go.name + ": " + text.text.Replace("\n", " "));
             Button button = go.GetComponent<Button>();
-            if (button != null) s.AppendLine(button.interactable ? "[" + go.name + "]" : "(" + go.name + ")");
+            string label = button?.GetComponentInChildren<Text>()?.text.Replace("\n", " ");
+            if (label == go.name || string.IsNullOrEmpty(label)) label = "";
+            else label = ": " + label;
+            if (button != null) s.AppendLine(button.interactable ? "[" + go.name + label + "]" : "(" + go.name + label + ")");
             Toggle toggle = go.GetComponent<Toggle>();
             if (toggle != null) s.AppendLine(go.name + ": " + (toggle.isOn ? "on" : "off"));
             Slider slider = go.GetComponent<Slider>();

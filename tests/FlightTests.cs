@@ -14,6 +14,14 @@ public class FlightTests : GameTest
 
     static GameObject Spawn(GameObject prefab, Vector2 at) => Object.Instantiate(prefab, at, Quaternion.identity);
 
+    static void DieWithoutRevive()
+    {
+        Game.isAlive = false;
+        Engine.Frame();
+        Click("SkipRevive");
+        RunUntil(() => Game.IntDeath.activeSelf, 5f);
+    }
+
     [Fact]
     public void MenuBalloonWaitsOnItsRopeInGustsWithSavedCoinsAndHighScore()
     {
@@ -222,10 +230,7 @@ public class FlightTests : GameTest
     {
         TakeOff();
         Data.coinsPR = 5;
-        Game.isAlive = false;
-        Engine.Frame();
-        Click("SkipRevive");
-        RunUntil(() => Game.IntDeath.activeSelf, 5f);
+        DieWithoutRevive();
         Click("Restart");
         Assert.Equal(0, Data.coinsPR);
         Assert.Equal(1, StagesController.instance.currentStage);
@@ -234,10 +239,7 @@ public class FlightTests : GameTest
         Assert.True(Game.isAlive);
         Assert.InRange(Balloon.position.y, -5.2f, -4.5f);
 
-        Game.isAlive = false;
-        Engine.Frame();
-        Click("SkipRevive");
-        RunUntil(() => Game.IntDeath.activeSelf, 5f);
+        DieWithoutRevive();
         Click("Menu");
         Engine.Frame();
         Assert.Equal("Menu", SceneManager.GetSceneAt(0).name);
@@ -248,10 +250,7 @@ public class FlightTests : GameTest
     public void FinishedQuestShowsItsBannerGivesStarsAndIsReplacedAfterAFullDeath()
     {
         TakeOff();
-        Game.isAlive = false;
-        Engine.Frame();
-        Click("SkipRevive");
-        RunUntil(() => Game.IntDeath.activeSelf, 5f);
+        DieWithoutRevive();
         QuestObject first = QuestManager.instance.quests[0];
         Assert.True(first.isCompleted);
         Assert.Equal(first.description, AnimationController.instance.CompleteSlotInGame.GetComponentInChildren<Text>().text);
