@@ -9,6 +9,16 @@ public class QuestTests : GameTest
 
     static QuestManager Quests => QuestManager.instance;
 
+    /// <summary>The death screen's quest level: the level and its stars, then this flight's stars.</summary>
+    static void ShowLevel(int level, int stars, short flightStars)
+    {
+        Game.IntDeath.SetActive(true);
+        Quests.currentLvl = level;
+        Quests.currentLvlStar = stars;
+        Data.starPR = flightStars;
+        Quests.StarLvlChanger();
+    }
+
     [Fact]
     public void ProgressIsSummedFromTheFlightsCountersAndCompletesOnce()
     {
@@ -72,11 +82,7 @@ public class QuestTests : GameTest
     [Fact]
     public void StarsFillTheLevelWhichRisesAndPaysItsReward()
     {
-        Game.IntDeath.SetActive(true);
-        Quests.currentLvl = 1;
-        Quests.currentLvlStar = 1;
-        Data.starPR = 2;
-        Quests.StarLvlChanger();
+        ShowLevel(1, 1, 2);
         Assert.Equal(2, Quests.currentLvlStar);
         Engine.Run(2.5f);
         Assert.Equal(2, Quests.currentLvl);
@@ -90,20 +96,13 @@ public class QuestTests : GameTest
     [Fact]
     public void LevelFourHoldsFiveStarsAPlaceAndLevelTenTakesNoMore()
     {
-        Game.IntDeath.SetActive(true);
-        Quests.currentLvl = 4;
-        Quests.currentLvlStar = 4;
-        Data.starPR = 1;
-        Quests.StarLvlChanger();
+        ShowLevel(4, 4, 1);
         Engine.Run(2.5f);
         Assert.Equal(5, Quests.currentLvl);
         Assert.Equal(400, Data.coinsGD);
 
         Object.Destroy(Quests.currentQuestLevel);
-        Quests.currentLvl = 10;
-        Quests.currentLvlStar = 10;
-        Data.starPR = 3;
-        Quests.StarLvlChanger();
+        ShowLevel(10, 10, 3);
         Engine.Run(2.5f);
         Assert.Equal(10, Quests.currentLvl);
         Assert.Equal(10, Quests.currentLvlStar);
