@@ -145,11 +145,14 @@ public static class Host
         Engine.Frame();
     }
 
-    /// <summary>What the screen shows: texts, buttons, toggles, sliders and the flying balloon.</summary>
+    /// <summary>Whether a clip has shrunk the object or a parent of it to nothing.</summary>
+    static bool Shrunk(Transform t) => t != null && (t.localScale.x == 0f || t.localScale.y == 0f || Shrunk(t.parent));
+
+    /// <summary>What the screen shows: texts, buttons, toggles, sliders and the flying balloon (not what is shrunk away).</summary>
     public static string Screen()
     {
         StringBuilder s = new StringBuilder();
-        foreach (GameObject go in Engine.Objects.Where(g => g.activeInHierarchy))
+        foreach (GameObject go in Engine.Objects.Where(g => g.activeInHierarchy && !Shrunk(g.transform)))
         {
             Text text = go.GetComponent<Text>();
             bool onButton = go.transform.parent != null && go.transform.parent.GetComponent<Button>() != null;

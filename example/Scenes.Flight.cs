@@ -66,7 +66,7 @@ public static partial class Scenes
         stages.stageObstacles[2] = falling;
         // Stage 4 spawns RandomSpawner's pushed bombs; its wind gust is kept here.
         GameObject gust = Mover("Stage4Wind", "StageObstacle4", 18f, 6f);
-        gust.AddComponent<AreaEffector2D>().forceMagnitude = 10f;
+        gust.AddComponent<AreaEffector2D>().forceMagnitude = 22f;
         gust.AddComponent<ST4Obstacle>();
         stages.stageObstacles[3] = gust;
         // Stage 5: a spinning bomb that drifts sideways (BombST5 places it at y 29).
@@ -120,7 +120,7 @@ public static partial class Scenes
         stages.balanceObj = balance;
         stages.wind = Prefab("Wind", "Wind");
         Box(stages.wind, 18f, 12f);
-        stages.wind.AddComponent<AreaEffector2D>().forceMagnitude = 10f;
+        stages.wind.AddComponent<AreaEffector2D>().forceMagnitude = 22f;
         stages.LeftArrowWind1 = Prefab("LeftArrowWind", "ArrowWind1");
         Sprite(stages.LeftArrowWind1);
         stages.RightArrowWind1 = Prefab("RightArrowWind", "ArrowWind1");

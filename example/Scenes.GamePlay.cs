@@ -6,8 +6,10 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    // Shared by the three parts of the GamePlay build; set before BuildFlight and BuildMenus run.
+    // The StatisticsData asset: made once for each start of the host (Register), and shared by every
+    // GamePlay load, as a Unity asset stays in memory while the program runs.
     static StatisticsData sData;
+    // Shared by the three parts of the GamePlay build; set before BuildFlight and BuildMenus run.
     static GameObject world, canvas;
     static GameObject IntStart, IntGame, IntGamePlay, IntPause, IntRevive, IntDeath, IntShop, IntStats;
     static Rigidbody2D balloon;
@@ -21,7 +23,6 @@ public static partial class Scenes
 
     static void BuildGamePlay()
     {
-        sData = ScriptableObject.CreateInstance<StatisticsData>();
         Camera camera = Add<Camera>("Main Camera", null, "MainCamera");
         camera.orthographicSize = 16f;
         camera.transform.position = new Vector3(0f, 0f, -10f);
@@ -120,9 +121,9 @@ public static partial class Scenes
         game.statBtn = Obj("StatBtn", IntStats);
         game.balloon = balloon;
 
-        Button tapToFly = Btn("TapToFly", IntStart, () => GameController.instance.GamePlayStarted());
-        game.TapToFlyText = tapToFly.GetComponentInChildren<Text>();
-        game.TapToFlyText.text = "Tap to fly";
+        // The button is on the label, so hiding the label hides what the player taps.
+        game.TapToFlyText = Label("TapToFlyText", IntStart, "Tap to fly");
+        Btn("TapToFly", game.TapToFlyText.gameObject, () => GameController.instance.GamePlayStarted());
         game.animTapToFly = game.TapToFlyText.gameObject.AddComponent<Animator>();
         game.highScoreTextMenu = Label("HighScore", IntStart);
         game.scoreText = Label("Score", IntGamePlay);

@@ -155,13 +155,15 @@ public static partial class Scenes
 
         // ---- statistics: the panel lists the totals (rows made under StatManager) and the quest level
         // with its stars. StatManager is not on the animator's object: its CloseStat would get the event.
-        statObj = Obj("StatPanel", IntStats);
+        // The "Hide" clip takes half a second to shrink the panel away; "Show" brings it back.
+        GameObject panel = statObj = Obj("StatPanel", IntStats);
         StatManager stats = Add<StatManager>("StatRows", statObj);
         stats.sData = sData;
         stats.statObj = statObj;
         stats.statAnim = statObj.AddComponent<Animator>();
-        Ev(stats.statAnim, "Show", null, "BlurStat");
-        Ev(stats.statAnim, "Hide", true, "CloseStat");
+        Ev(stats.statAnim, "Show", null, "BlurStat").On("Show", () => panel.transform.localScale = new Vector3(1f, 1f, 1f));
+        Ev(stats.statAnim, "Hide", true, "CloseStat").On("Hide", true, () => panel.transform.localScale = Vector3.zero);
+        stats.statAnim.Length("Hide", 0.5f);
         stats.blur = Img("StatBlur", IntStats, false).gameObject;
         stats.SoundToggle = soundToggle.gameObject;
         stats.statBtnAnim = Btn("Stats", IntStats, () => StatManager.instance.StatControll()).gameObject.AddComponent<Animator>();

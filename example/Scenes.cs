@@ -10,9 +10,10 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    /// <summary>Registers the two scenes in build order: Menu (0), GamePlay (1).</summary>
+    /// <summary>Registers the two scenes in build order: Menu (0), GamePlay (1); makes the StatisticsData asset.</summary>
     public static void Register()
     {
+        sData = ScriptableObject.CreateInstance<StatisticsData>();
         Engine.AddScene("Menu", BuildMenu);
         Engine.AddScene("GamePlay", BuildGamePlay);
     }

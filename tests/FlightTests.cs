@@ -36,18 +36,26 @@ public class FlightTests : GameTest
         Assert.Equal(45, GameObject.FindGameObjectsWithTag("Link").Length);
 
         Rigidbody2D start = GameObject.FindGameObjectWithTag("StartBalloon").GetComponent<Rigidbody2D>();
+        Vector2 place = start.position;
         Engine.Run(4.8f);
-        Assert.Equal(0f, start.velocity.x);
+        Assert.Equal(place, start.position);
         Assert.Equal(RigidbodyType2D.Dynamic, start.bodyType);
-        Engine.Run(0.4f);
-        Assert.InRange(Mathf.Abs(start.velocity.x), 4f, 7f);
+        float sway = 0f;
+        for (int i = 0; i < 50; i++, Engine.Frame()) sway = Mathf.Max(sway, Mathf.Abs(start.position.x - place.x));
+        Assert.InRange(sway, 0.5f, 1.5f); // the gust sways it on its rope
+        Engine.Run(2f);
+        Assert.InRange(start.position.x - place.x, -0.1f, 0.1f); // and it comes back
         Assert.NotEqual(0f, GameObject.FindGameObjectWithTag("Melnica").transform.eulerAngles.z);
+        Engine.Run(20f);
+        Click("TapToFly");
+        Assert.InRange(Balloon.position.x, -0.5f, 0.5f); // after many gusts it takes off from its place
     }
 
     [Fact]
     public void TapToFlyClimbsToFlyingHeightThenScoresInMetres()
     {
-        TakeOff();
+        TakeOff(wait: 0.92f); // the tap comes in the frame in which the rope lets the start balloon go
+        Assert.StartsWith("no active button", Host.Click("TapToFly"));
         Assert.Null(GameObject.FindGameObjectWithTag("StartBalloon"));
         Assert.InRange(Balloon.position.y, -5.2f, -4.5f);
         Assert.True(Game.IntGamePlay.activeSelf && Game.controllers.activeSelf);
@@ -142,14 +150,29 @@ public class FlightTests : GameTest
     }
 
     [Fact]
-    public void BalanceChallengeRaisesTheBonusAndTheNextStageStartsWithItsSpeed()
+    public void BalanceIsLostInTheWindWithoutSteeringAndHeldBySteeringThenTheNextStageStartsWithItsSpeed()
     {
         TakeOff();
         Game.god = true;
         RunUntil(() => StagesController.instance.onGradient, 60f);
         Assert.Equal(1, StagesController.instance.currentGradient);
         RunUntil(() => GameObject.FindGameObjectWithTag("BalanceObj") != null, 1f);
-        RunUntil(() => StagesController.instance.currentStage == 2, 60f);
+        RunUntil(() => GameObject.FindGameObjectWithTag("Wind") != null, 5f);
+        Engine.Run(2f);
+        float need = StagesController.instance.needTimerForBalance1;
+        Engine.Run(0.5f);
+        Assert.True(Mathf.Abs(Balloon.position.x) > 2f); // blown out of the zone: its time stops
+        Assert.Equal(need, StagesController.instance.needTimerForBalance1);
+
+        string held = ""; // steering against the drift brings it back and holds it
+        for (int i = 0; i < 3000 && StagesController.instance.currentStage == 1; i++)
+        {
+            string side = Balloon.position.x > 0.3f ? "Left" : Balloon.position.x < -0.3f ? "Right" : "";
+            if (side == held) { Engine.Frame(); continue; }
+            if (held != "") Host.Do("up " + held);
+            if (side != "") Host.Do("down " + side);
+            held = side;
+        }
         Assert.Equal(1.5f, AnimationController.instance.gradientBonus);
         Assert.Equal(1, Data.successfulGradientPassedPR);
         RunUntil(() => Game.flyingSpeed == StagesController.instance.stagesSpeeds[1], 10f);
@@ -265,12 +288,19 @@ public class FlightTests : GameTest
     }
 
     [Fact]
-    public void TopSpeedIsKeptAsRecord()
+    public void TopSpeedIsKeptAsRecordAcrossMenuAndStart()
     {
         TakeOff();
         Engine.Run(1f);
-        Assert.Equal(Game.flyingSpeed, Data.maxSpeedPR);
-        Assert.True(Data.maxSpeedPR >= StagesController.instance.stagesSpeeds[0]);
+        float record = Data.maxSpeedPR;
+        Assert.Equal(Game.flyingSpeed, record);
+        Assert.True(record >= StagesController.instance.stagesSpeeds[0]);
+        Click("Pause");
+        Click("Menu");
+        Engine.Frame();
+        Click("Start");
+        RunUntil(() => SceneManager.GetSceneAt(0).name == "GamePlay" && Game != null, 5f);
+        Assert.Equal(record, Data.maxSpeedPR);
     }
 
     [Fact]

@@ -37,11 +37,11 @@ public abstract class GameTest : IDisposable
     protected static void Click(string name) => Assert.Equal("", Host.Click(name));
 
     /// <summary>Takes off and runs until the balloon flies at its height (tutorials off unless asked).</summary>
-    protected static void TakeOff(bool tutorials = false)
+    protected static void TakeOff(bool tutorials = false, float wait = 1f)
     {
         foreach (GameObject tutorial in StagesController.instance.tutorials)
             tutorial.GetComponent<TutorialsControll>().dontShowAgain = !tutorials;
-        Engine.Run(1f); // the rope lets the start balloon go after a second
+        Engine.Run(wait); // the rope lets the start balloon go after a second
         Click("TapToFly");
         for (int i = 0; i < 500 && !Game.gamePlay; i++) Engine.Frame();
         Assert.True(Game.gamePlay);

@@ -14,7 +14,7 @@ public class MenuTests : GameTest
     static ShopItemObject Item(int id) => System.Array.Find(ShopManager.instance.shopItems, i => i.id == id);
 
     [Fact]
-    public void StatisticsPanelListsTotalsAndQuestLevelAndClosesByEscape()
+    public void StatisticsPanelListsTotalsAndQuestLevelAndClosesBySwipeOrEscape()
     {
         Data.coinsEarnGS = 77;
         QuestManager.instance.currentLvl = 2;
@@ -27,7 +27,15 @@ public class MenuTests : GameTest
         Assert.Equal(2, level.currentStar);
         Assert.Equal(QuestManager.instance.questLevelNames[1], level.LevelText.text);
 
+        Host.Swipe(-300f, 0f);
+        Engine.Run(0.5f); // the "Hide" clip
+        Assert.False(Game.isStat);
+        Assert.False(Game.isShop); // the same swipe opens nothing else
+        Assert.DoesNotContain("StatAmount", Host.Screen());
+        Click("Stats");
+        Assert.Contains("StatAmount: 77", Host.Screen());
         Assert.Equal("", Host.Do("key Escape"));
+        Engine.Run(0.5f);
         Assert.False(Game.isStat);
     }
 

@@ -40,7 +40,7 @@ namespace UnityEngine
         static readonly List<Object> doomed = new List<Object>();
         static readonly List<(Object obj, float left)> timed = new List<(Object, float)>();
         static readonly List<Routine> routines = new List<Routine>();
-        static readonly List<(Animator animator, Animator.Event ev)> animatorEvents = new List<(Animator, Animator.Event)>();
+        static readonly List<(Animator animator, Animator.Event ev, float left)> animatorEvents = new List<(Animator, Animator.Event, float)>();
 
         sealed class Routine
         {
@@ -128,7 +128,7 @@ namespace UnityEngine
                 {
                     Routine r = routines[i];
                     if (r.done) continue;
-                    if (r.owner.gone || !Live(r.owner.go)) { r.done = true; continue; }
+                    if (r.owner.gone || r.owner.go.dying || !Live(r.owner.go)) { r.done = true; continue; }
                     if (r.frame >= Frames) continue;
                     if (r.it.Current is WaitUntil w)
                     {
@@ -141,10 +141,13 @@ namespace UnityEngine
                 }
                 routines.RemoveAll(r => r.done);
 
-                // 6. animator events asked for in this frame (and those they ask for)
+                // 6. animator events asked for in this frame (and those they ask for); those of a clip with a
+                // length once that much scaled time has passed
+                var later = new List<(Animator, Animator.Event, float)>();
                 for (int i = 0; i < animatorEvents.Count && i < 100000; i++)
                 {
-                    var (animator, ev) = animatorEvents[i];
+                    var (animator, ev, left) = animatorEvents[i];
+                    if (left > 1e-4f && (left -= Time.deltaTime) > 1e-4f) { later.Add((animator, ev, left)); continue; }
                     if (animator.gone || !animator.enabled || !Live(animator.go)) continue;
                     if (ev.action != null)
                     {
@@ -155,6 +158,7 @@ namespace UnityEngine
                         Console.Error.WriteLine("AnimationEvent '" + ev.method + "' on '" + animator.name + "' has no receiver");
                 }
                 animatorEvents.Clear();
+                animatorEvents.AddRange(later);
 
                 // 7. destroyed objects go
                 for (int i = 0; i < timed.Count; i++)
@@ -427,7 +431,7 @@ namespace UnityEngine
 
         // ---- animator events -------------------------------------------------------------------------
 
-        internal static void Queue(Animator animator, Animator.Event ev) => animatorEvents.Add((animator, ev));
+        internal static void Queue(Animator animator, Animator.Event ev, float length) => animatorEvents.Add((animator, ev, length));
 
         // ---- Instantiate -----------------------------------------------------------------------------
 

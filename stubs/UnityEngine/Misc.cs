@@ -115,8 +115,8 @@ namespace UnityEngine
 
     /// <summary>
     /// Keeps the triggers and bools set on it. The host gives it the events its clips would fire: each runs at
-    /// step 6 of the frame in which SetTrigger(name) or SetBool(name, value) was called, while the animator's
-    /// object is active. A method-name event calls that method on the behaviours of the animator's own object.
+    /// step 6 of the frame in which SetTrigger(name) or SetBool(name, value) was called (or, where the host gave
+    /// the clip a length, once that much scaled time has passed), while the animator's object is active. A method-name event calls that method on the behaviours of the animator's own object.
     /// </summary>
     public class Animator : Behaviour
     {
@@ -127,6 +127,7 @@ namespace UnityEngine
 
         Dictionary<string, bool> values = new Dictionary<string, bool>();
         List<Event> events = new List<Event>();
+        Dictionary<string, float> lengths = new Dictionary<string, float>();
 
         public void SetTrigger(string name) { values[name] = true; Fire(name, null); }
         public void SetBool(string name, bool value) { values[name] = value; Fire(name, value); }
@@ -138,9 +139,12 @@ namespace UnityEngine
         public void On(string boolName, bool value, Action action) => events.Add(new Event { name = boolName, value = value, action = action });
         public void On(string boolName, bool value, string method) => events.Add(new Event { name = boolName, value = value, method = method });
 
+        /// <summary>The host's length of the clip that a trigger or bool plays: its events wait that much scaled time.</summary>
+        public void Length(string name, float seconds) => lengths[name] = seconds;
+
         void Fire(string name, bool? value)
         {
-            foreach (Event e in events) if (e.name == name && e.value == value) Engine.Queue(this, e);
+            foreach (Event e in events) if (e.name == name && e.value == value) Engine.Queue(this, e, lengths.TryGetValue(name, out float t) ? t : 0f);
         }
 
         internal override void Copied() => values = new Dictionary<string, bool>(values);

@@ -1,6 +1,6 @@
 // Stand-in of the Unity engine's 2D physics, plain: bodies move by their velocity (with gravity when Dynamic),
-// colliders are boxes that send trigger messages, a point raycast, and joints/effectors that only hold fields
-// (for running the game's scripts outside Unity).
+// colliders are boxes that send trigger messages, a point raycast, hinge joints that spring a body back to
+// its place and area effectors that push the bodies in their trigger (for running the game's scripts outside Unity).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -67,16 +67,36 @@ namespace UnityEngine
         internal override Vector2 Size => size;
     }
 
+    /// <summary>Holds its Dynamic body near the offset from connectedBody that it had when the joint first acted.</summary>
     public class HingeJoint2D : Behaviour
     {
         public bool autoConfigureConnectedAnchor = true;
         public Rigidbody2D connectedBody;
         public Vector2 anchor, connectedAnchor;
+        Vector2? held;
+
+        /// <summary>A critically damped spring: a push of 6 units a second sways the body by about one unit, gone in two seconds.</summary>
+        internal void Hold(float dt)
+        {
+            Rigidbody2D body = gameObject.GetComponent<Rigidbody2D>();
+            if (body == null || body.bodyType != RigidbodyType2D.Dynamic || connectedBody == null) return;
+            Vector2 offset = body.position - connectedBody.position;
+            if (held == null) held = offset;
+            body.velocity += ((held.Value - offset) * 6.25f - (body.velocity - connectedBody.velocity) * 5f) * dt;
+        }
     }
 
+    /// <summary>Pushes the Dynamic bodies whose colliders overlap its object's trigger collider (bodies have mass 1).</summary>
     public class AreaEffector2D : Behaviour
     {
         public float forceAngle, forceMagnitude;
+
+        internal void Push(Rigidbody2D body, float dt)
+        {
+            if (body == null || body.bodyType != RigidbodyType2D.Dynamic) return;
+            double angle = (forceAngle + transform.eulerAngles.z) * System.Math.PI / 180.0;
+            body.velocity += new Vector2((float)System.Math.Cos(angle), (float)System.Math.Sin(angle)) * forceMagnitude * dt;
+        }
     }
 
     public struct RaycastHit2D
@@ -108,6 +128,8 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             foreach (Component c in Engine.comps.ToArray())
+                if (c is HingeJoint2D joint && joint.enabled && !joint.gone && Engine.Live(joint.gameObject)) joint.Hold(dt);
+            foreach (Component c in Engine.comps.ToArray())
                 if (c is Rigidbody2D body && !body.gone && Engine.Live(body.gameObject)) body.Move(dt);
 
             List<Collider2D> cols = Colliders();
@@ -133,11 +155,19 @@ namespace UnityEngine
                 }
             foreach (var pair in now)
             {
+                Effect(pair.a, pair.b, dt);
+                Effect(pair.b, pair.a, dt);
                 bool stay = IndexOf(contacts, pair) >= 0;
                 if (!stay) contacts.Add(pair);
                 Tell(pair.a, stay ? "OnTriggerStay2D" : "OnTriggerEnter2D", pair.b);
                 Tell(pair.b, stay ? "OnTriggerStay2D" : "OnTriggerEnter2D", pair.a);
             }
+        }
+
+        static void Effect(Collider2D area, Collider2D other, float dt)
+        {
+            AreaEffector2D effector = area.gameObject.GetComponent<AreaEffector2D>();
+            if (area.isTrigger && effector != null && effector.enabled) effector.Push(other.Body(), dt);
         }
 
         /// <summary>Before destroyed objects go, their contacts part: both sides hear it while they still exist.</summary>
