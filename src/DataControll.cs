@@ -215,6 +215,7 @@ public class DataControll : MonoBehaviour
         saveData.coinsSpentGS = sData.coinsSpentGS;
         saveData.timeInGameGS = sData.timeInGameGS;
         saveData.starsGS = sData.starsGS;
+        saveData.missionCompletedGS = sData.missionCompletedGS;
 
         saveData.itemsStatus = ShopManager.instance.itemsStatus;
         saveData.colorStatus = PaintingControll.instance.colorStatus;
@@ -267,6 +268,7 @@ public class DataControll : MonoBehaviour
         sData.coinsSpentGS = loadData.coinsSpentGS;
         sData.timeInGameGS = loadData.timeInGameGS;
         sData.starsGS = loadData.starsGS;
+        sData.missionCompletedGS = loadData.missionCompletedGS;
 
 
 
@@ -376,6 +378,7 @@ public class Data
     public int coinsSpentGS;
     public float timeInGameGS;
     public int starsGS;
+    public int missionCompletedGS;
     #endregion
 
 

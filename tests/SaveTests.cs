@@ -13,6 +13,7 @@ public class SaveTests : GameTest
         Data.coinsGD = 500;
         Data.highScore = 312;
         Data.starsGS = 4;
+        Data.missionCompletedGS = 6;
         ShopManager.instance.itemsStatus[1] = 1;
         ShopManager.instance.singleItemsStatus[20] = 2;
         PaintingControll.instance.colorStatus[1] = 1;
@@ -35,6 +36,7 @@ public class SaveTests : GameTest
         Assert.Equal(500, Data.coinsGD);
         Assert.Equal(312, Data.highScore);
         Assert.Equal("312m", Game.highScoreTextMenu.text);
+        Assert.Equal(6, Data.missionCompletedGS);
         Assert.Equal("500", CashController.instance.coinText1.text);
         Assert.Equal(1, ShopManager.instance.itemsStatus[1]);
         Assert.Equal(2, ShopManager.instance.singleItemsStatus[20]);
