@@ -38,6 +38,7 @@ public class AudioManager : MonoBehaviour
         if(AudioManager.instance == null){
             instance = this;
         }else{ 
+            instance.sound = sound;
             Destroy(this.gameObject);
         }
 

@@ -249,7 +249,7 @@ public class DataControll : MonoBehaviour
         QuestManager.instance.tutorialsStatus = loadData.tutorialsStatus;
 
 
-        AudioManager.instance.soundEnabled = loadData.soundEnabled;
+        AudioManager.instance.sound.isOn = loadData.soundEnabled;
 
         // The ad timer and the save time are kept here as well as handed to AdsController.
         timerLeft = loadData.timerLeft;

@@ -25,6 +25,13 @@ public class MenuSceneTests : GameTest
         Assert.Equal("GamePlay", SceneManager.GetSceneAt(0).name);
         Assert.NotNull(GameController.instance);
         Assert.Same(music, AudioManager.instance.GetComponent<AudioSource>());
+
+        // GamePlay's own Sound toggle takes over from the title screen's.
+        Click("Settings");
+        Assert.Equal("", Host.Do("toggle Sound"));
+        Assert.True(music.mute);
+        Assert.Equal("", Host.Do("toggle Sound"));
+        Assert.False(music.mute);
     }
 
     [Fact]

@@ -23,6 +23,8 @@ public class SaveTests : GameTest
         QuestManager.instance.quests[1].currentAmount = 4;
         QuestManager.instance.tutorialsStatus[2] = 0;
         AdsController.instance.timerLeft = 1000f;
+        Click("Settings");
+        Assert.Equal("", Host.Do("toggle Sound"));
 
         Assert.Equal("", Host.Do("pause"));
         Assert.True(File.Exists(Path.Combine(saveDir, "norrovo.dat")));
@@ -48,6 +50,7 @@ public class SaveTests : GameTest
         Assert.Equal(4, QuestManager.instance.currentQuest);
         Assert.True(StagesController.instance.tutorials[2].GetComponent<TutorialsControll>().dontShowAgain);
         Assert.InRange(AdsController.instance.timerLeft, 990f, 1000f);
+        Assert.False(AudioManager.instance.sound.isOn);
     }
 
     [Fact]
