@@ -373,13 +373,12 @@ public class ShopManager : MonoBehaviour
                     item.buy.gameObject.SetActive(false);
                     item.GrayBtn.GetComponentInChildren<Text>().text = "Buy" + "\n" + itemObj.cost.ToString() + "yar";
                 }
-                // Zero stock forces status 0, and any stock forces status 1. Note that this
-                // overwrites a status of 2 on a stocked equipped single after the buttons above
-                // were already set from it.
+                // Zero stock forces status 0, and any stock makes an unequipped single owned (1);
+                // an equipped one stays 2.
                 if (singleItemsStatus[itemObj.id]==0) {
                     itemsStatus[itemObj.id] = 0;
                 }
-                if (singleItemsStatus[itemObj.id] > 0)
+                if (singleItemsStatus[itemObj.id] > 0 && itemsStatus[itemObj.id] != 2)
                 {
                     item.singleUseBtn.gameObject.SetActive(true);
                     item.singleUseBtn.GetComponentInChildren<Text>().text = "Equip";

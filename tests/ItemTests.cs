@@ -45,6 +45,8 @@ public class ItemTests : GameTest
     {
         Equip(1, false);
         Equip(23, true);
+        Click("Singles"); // reopening the singles keeps the single equipped
+        Click("BackSection");
         Click("CloseShop");
         TakeOff();
         Assert.True(global::Balloon.instance.magnet.activeSelf);
