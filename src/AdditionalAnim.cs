@@ -83,6 +83,7 @@ public class AdditionalAnim : MonoBehaviour
     {
         AnimationController.instance.coinAnim.SetTrigger("Close");
         AnimationController.instance.coinDonateWindow.gameObject.SetActive(false);
+        GameController.instance.isCoinDonation = false;
     }
 
     public void settingsToolsInactive()

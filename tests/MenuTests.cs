@@ -125,6 +125,12 @@ public class MenuTests : GameTest
             Assert.Equal(PurchaseProcessingResult.Complete, purchaser.ProcessPurchase(new PurchaseEventArgs(new Product(id))));
             Assert.Equal(coins, Data.coinsGD);
         }
+
+        // Back from the packs, Escape closes the shop.
+        Click("Coins");
+        Click("CoinsBack");
+        Assert.Equal("", Host.Do("key Escape"));
+        Assert.False(Game.isShop);
     }
 
     [Fact]
