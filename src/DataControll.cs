@@ -277,6 +277,14 @@ public class DataControll : MonoBehaviour
 
         ShopManager.instance.slotStatus = loadData.slotStatus;
 
+        // The balloons take the loaded look: the equipped gadget, the smaller size, the colour in use.
+        ShopManager.instance.ReloadItemsImage();
+        GameController.instance.ItemsPrepareLook();
+        BalonControll colourInUse = Array.Find(PaintingControll.instance.balons, b => loadData.colorStatus[b.GetComponent<BalonControll>().id] == 2).GetComponent<BalonControll>();
+        PaintingControll.instance.paintBalloon.GetComponent<Image>().sprite = colourInUse.balloonImage;
+        GameController.instance.startBalloon.GetComponent<SpriteRenderer>().sprite = colourInUse.balloonImage;
+        GameController.instance.gameBalloon.GetComponent<SpriteRenderer>().sprite = colourInUse.balloonImage;
+
         // As in SaveData, a loaded questIndexes shorter than three entries throws here.
         Debug.Log("questIndexes " + loadData.questIndexes[0] + loadData.questIndexes[1] + loadData.questIndexes[2]);
         Debug.Log("current quest = " + QuestManager.instance.currentQuest);

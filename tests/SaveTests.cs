@@ -54,6 +54,30 @@ public class SaveTests : GameTest
     }
 
     [Fact]
+    public void BalloonsShowTheSavedGadgetSizeAndColourOnTheNextStart()
+    {
+        LoadGamePlay();
+        ShopManager.instance.itemsStatus[2] = 2; // the smaller balloon, equipped
+        PaintingControll.instance.colorStatus[0] = 1;
+        PaintingControll.instance.colorStatus[1] = 2;
+        DataControll.instance.Save();
+        Engine.Reset();
+        Scenes.Register();
+        LoadGamePlay();
+
+        Sprite gadget = System.Array.Find(ShopManager.instance.shopItems, i => i.id == 2).itemBalloonImage;
+        Sprite blue = PaintingControll.instance.balons[1].GetComponent<BalonControll>().balloonImage;
+        foreach (GameObject balloon in new[] { Game.startBalloon, Game.gameBalloon })
+        {
+            Assert.Equal(0.82f, balloon.transform.localScale.x, 3);
+            Assert.Same(gadget, balloon.GetComponent<BalloonItems>().item.sprite);
+            Assert.Same(blue, balloon.GetComponent<SpriteRenderer>().sprite);
+        }
+        Assert.Same(gadget, Game.shopBalloon.GetComponent<BalloonItems>().itemImage.sprite);
+        Assert.Same(blue, Game.shopBalloon.GetComponent<UnityEngine.UI.Image>().sprite);
+    }
+
+    [Fact]
     public void SaveFileHoldingAForeignTypeIsRefused()
     {
         LoadGamePlay();
