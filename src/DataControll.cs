@@ -215,6 +215,7 @@ public class DataControll : MonoBehaviour
         saveData.coinsSpentGS = sData.coinsSpentGS;
         saveData.timeInGameGS = sData.timeInGameGS;
         saveData.starsGS = sData.starsGS;
+        saveData.missionCompletedGS = sData.missionCompletedGS;
 
         saveData.itemsStatus = ShopManager.instance.itemsStatus;
         saveData.colorStatus = PaintingControll.instance.colorStatus;
@@ -248,7 +249,7 @@ public class DataControll : MonoBehaviour
         QuestManager.instance.tutorialsStatus = loadData.tutorialsStatus;
 
 
-        AudioManager.instance.soundEnabled = loadData.soundEnabled;
+        AudioManager.instance.sound.isOn = loadData.soundEnabled;
 
         // The ad timer and the save time are kept here as well as handed to AdsController.
         timerLeft = loadData.timerLeft;
@@ -267,6 +268,7 @@ public class DataControll : MonoBehaviour
         sData.coinsSpentGS = loadData.coinsSpentGS;
         sData.timeInGameGS = loadData.timeInGameGS;
         sData.starsGS = loadData.starsGS;
+        sData.missionCompletedGS = loadData.missionCompletedGS;
 
 
 
@@ -274,6 +276,14 @@ public class DataControll : MonoBehaviour
         PaintingControll.instance.colorStatus = loadData.colorStatus;
 
         ShopManager.instance.slotStatus = loadData.slotStatus;
+
+        // The balloons take the loaded look: the equipped gadget, the smaller size, the colour in use.
+        ShopManager.instance.ReloadItemsImage();
+        GameController.instance.ItemsPrepareLook();
+        BalonControll colourInUse = Array.Find(PaintingControll.instance.balons, b => loadData.colorStatus[b.GetComponent<BalonControll>().id] == 2).GetComponent<BalonControll>();
+        PaintingControll.instance.paintBalloon.GetComponent<Image>().sprite = colourInUse.balloonImage;
+        GameController.instance.startBalloon.GetComponent<SpriteRenderer>().sprite = colourInUse.balloonImage;
+        GameController.instance.gameBalloon.GetComponent<SpriteRenderer>().sprite = colourInUse.balloonImage;
 
         // As in SaveData, a loaded questIndexes shorter than three entries throws here.
         Debug.Log("questIndexes " + loadData.questIndexes[0] + loadData.questIndexes[1] + loadData.questIndexes[2]);
@@ -376,6 +386,7 @@ public class Data
     public int coinsSpentGS;
     public float timeInGameGS;
     public int starsGS;
+    public int missionCompletedGS;
     #endregion
 
 

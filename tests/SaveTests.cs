@@ -13,6 +13,7 @@ public class SaveTests : GameTest
         Data.coinsGD = 500;
         Data.highScore = 312;
         Data.starsGS = 4;
+        Data.missionCompletedGS = 6;
         ShopManager.instance.itemsStatus[1] = 1;
         ShopManager.instance.singleItemsStatus[20] = 2;
         PaintingControll.instance.colorStatus[1] = 1;
@@ -22,6 +23,8 @@ public class SaveTests : GameTest
         QuestManager.instance.quests[1].currentAmount = 4;
         QuestManager.instance.tutorialsStatus[2] = 0;
         AdsController.instance.timerLeft = 1000f;
+        Click("Settings");
+        Assert.Equal("", Host.Do("toggle Sound"));
 
         Assert.Equal("", Host.Do("pause"));
         Assert.True(File.Exists(Path.Combine(saveDir, "norrovo.dat")));
@@ -35,6 +38,7 @@ public class SaveTests : GameTest
         Assert.Equal(500, Data.coinsGD);
         Assert.Equal(312, Data.highScore);
         Assert.Equal("312m", Game.highScoreTextMenu.text);
+        Assert.Equal(6, Data.missionCompletedGS);
         Assert.Equal("500", CashController.instance.coinText1.text);
         Assert.Equal(1, ShopManager.instance.itemsStatus[1]);
         Assert.Equal(2, ShopManager.instance.singleItemsStatus[20]);
@@ -46,6 +50,31 @@ public class SaveTests : GameTest
         Assert.Equal(4, QuestManager.instance.currentQuest);
         Assert.True(StagesController.instance.tutorials[2].GetComponent<TutorialsControll>().dontShowAgain);
         Assert.InRange(AdsController.instance.timerLeft, 990f, 1000f);
+        Assert.False(AudioManager.instance.sound.isOn);
+    }
+
+    [Fact]
+    public void BalloonsShowTheSavedGadgetSizeAndColourOnTheNextStart()
+    {
+        LoadGamePlay();
+        ShopManager.instance.itemsStatus[2] = 2; // the smaller balloon, equipped
+        PaintingControll.instance.colorStatus[0] = 1;
+        PaintingControll.instance.colorStatus[1] = 2;
+        DataControll.instance.Save();
+        Engine.Reset();
+        Scenes.Register();
+        LoadGamePlay();
+
+        Sprite gadget = System.Array.Find(ShopManager.instance.shopItems, i => i.id == 2).itemBalloonImage;
+        Sprite blue = PaintingControll.instance.balons[1].GetComponent<BalonControll>().balloonImage;
+        foreach (GameObject balloon in new[] { Game.startBalloon, Game.gameBalloon })
+        {
+            Assert.Equal(0.82f, balloon.transform.localScale.x, 3);
+            Assert.Same(gadget, balloon.GetComponent<BalloonItems>().item.sprite);
+            Assert.Same(blue, balloon.GetComponent<SpriteRenderer>().sprite);
+        }
+        Assert.Same(gadget, Game.shopBalloon.GetComponent<BalloonItems>().itemImage.sprite);
+        Assert.Same(blue, Game.shopBalloon.GetComponent<UnityEngine.UI.Image>().sprite);
     }
 
     [Fact]
