@@ -134,6 +134,7 @@ public class BoxesController : MonoBehaviour {
                 if (currentBox == 13)                           //When the third level is full set the normal speed
                 {
                     Debug.Log("COMPLETE");
+                    StagesController.instance.gradientChallangeCompleted = true;
                     StartCoroutine(StagesController.instance.NormalizeSpeedBeforeStage());
                 }
                 break;

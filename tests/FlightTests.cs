@@ -157,6 +157,25 @@ public class FlightTests : GameTest
     }
 
     [Fact]
+    public void ArrowChallengeCompletesAtThirteenBoxes()
+    {
+        TakeOff();
+        Game.god = true;
+        StagesController.instance.currentGradient = 2; // the next challenge is the arrows
+        RunUntil(() => StagesController.instance.onGradient, 60f);
+        BoxesController boxes = StagesController.instance.BoxesGR3.GetComponent<BoxesController>();
+        while (boxes.currentBox < 13)
+        {
+            RunUntil(() => StagesController.instance.gradient3CanSwipe && GameObject.FindGameObjectWithTag("Arrow") != null, 3f);
+            string arrow = GameObject.FindGameObjectWithTag("Arrow").name; // ArrowUp, ArrowRight, ArrowDown, ArrowLeft
+            Host.Swipe(arrow.StartsWith("ArrowR") ? 300f : arrow.StartsWith("ArrowL") ? -300f : 0f, arrow.StartsWith("ArrowU") ? 300f : arrow.StartsWith("ArrowD") ? -300f : 0f);
+        }
+        RunUntil(() => StagesController.instance.currentStage == 2, 60f);
+        Assert.Equal(1.5f, AnimationController.instance.gradientBonus);
+        Assert.Equal(1, Data.successfulGradientPassedPR);
+    }
+
+    [Fact]
     public void TutorialPausesSkipClosesAndDontShowAgainIsKept()
     {
         TakeOff(tutorials: true);
