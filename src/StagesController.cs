@@ -1383,13 +1383,13 @@ public class StagesController : MonoBehaviour
             Debug.Log(go.name);
             Destroy(go);
         }
-        // Closing the intro tutorial (index 0) triggers the second one in stage 1. That is why
-        // only the other tutorials start the unpause countdown here.
-        if(tutorCounter == 0 && !tutorials[1].GetComponent<TutorialsControll>().showed)
+        // Closing the intro tutorial (index 0) triggers the second one in stage 1, unless that one
+        // is off for good. Otherwise the unpause countdown starts here.
+        if(tutorCounter == 0 && !tutorials[1].GetComponent<TutorialsControll>().showed && !tutorials[1].GetComponent<TutorialsControll>().dontShowAgain)
         {
             secondTutor = true;
         }
-        if(tutorCounter != 0)
+        else
         {
             StartCoroutine(UnpauseTimer());
         }

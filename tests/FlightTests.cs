@@ -197,6 +197,16 @@ public class FlightTests : GameTest
     }
 
     [Fact]
+    public void ClosingTheFirstTutorialResumesWhenTheSecondIsOffForGood()
+    {
+        TakeOff(tutorials: true);
+        StagesController.instance.tutorials[1].GetComponent<TutorialsControll>().dontShowAgain = true;
+        Engine.Frame();
+        Click("SkipTutorial");
+        RunUntil(() => Time.timeScale == 1f, 3f);
+    }
+
+    [Fact]
     public void PauseFreezesWithQuestsAndResumeCountsDown()
     {
         TakeOff();
