@@ -77,7 +77,6 @@ public class DataControll : MonoBehaviour
             // gameplay.
             if (GameController.instance.gamePlay)
             {
-                GameController.instance.IntGame.SetActive(false);
                 GameController.instance.IntPause.SetActive(true);
                 QuestManager.instance.InGameQuestInfo();
                 GameController.instance.GamePlayPause();

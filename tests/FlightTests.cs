@@ -226,6 +226,9 @@ public class FlightTests : GameTest
         Assert.Equal("", Host.Do("pause"));
         Assert.True(Game.isPause && Game.IntPause.activeSelf);
         Assert.True(File.Exists(Path.Combine(saveDir, "jalnetix.dat")));
+        Assert.Equal("", Host.Do("resume"));
+        Click("Resume");
+        Assert.True(Game.IntGame.activeSelf);
     }
 
     [Fact]
