@@ -279,6 +279,8 @@ public class ItemsFunctionality : MonoBehaviour
         RandomSpawner.instance.isSpawn = false;
         GameController.instance.preGamePlay = true;
         GameController.instance.isAlive = true;
+        GameController.instance.gamePlay = false;
+        GameController.instance.balloon.velocity = Vector2.zero;
         while (GameController.instance.flyingSpeed < StagesController.instance.stagesSpeeds[StagesController.instance.currentStage - 1])
         {
             GameController.instance.flyingSpeed += 15f * Time.deltaTime;

@@ -244,6 +244,9 @@ public class FlightTests : GameTest
         RunUntil(() => Game.gamePlay && !Game.preGamePlay, 10f);
         Assert.True(Game.isAlive);
         Assert.False(Game.IntRevive.activeSelf);
+        Engine.Run(1f); // clicked while still falling, the revive climbs back and flies on
+        Assert.True(Game.isAlive);
+        Assert.InRange(Balloon.position.y, -5.2f, -4.5f);
 
         Data.coinsPR = 40;
         AnimationController.instance.gradientBonus = 1.5f;
