@@ -1481,14 +1481,14 @@ public class GameController : MonoBehaviour
     {
         // Speed rises evenly over the next 25 m of score, not over time. For example, going from 8
         // to 9 adds 0.04 per meter. If a gradient starts, the ramp stops early and leaves the
-        // speed where it is.
+        // speed where it is; a restart stops it too.
         float difference = (increasedSpeed - flyingSpeed) / 25;
 
         float startSpeed = flyingSpeed;
 
         float startScore = score;
 
-        while (score - startScore < 25 && StagesController.instance.isGradient == false)
+        while (score - startScore < 25 && StagesController.instance.isGradient == false && restarting == false)
         {
             flyingSpeed = startSpeed + difference * (score - startScore);
 
@@ -1862,6 +1862,7 @@ public class GameController : MonoBehaviour
 
 
         ShopManager.instance.moneyCoef = 1;
+        speedIncreaseCoef = 0.5f;
         AnimationController.instance.gradientBonus = 1;
         AnimationController.instance.gradientBonusSlider.value = 1;
 

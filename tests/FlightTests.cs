@@ -282,6 +282,20 @@ public class FlightTests : GameTest
     }
 
     [Fact]
+    public void RestartAfterDyingInASpeedRampSpeedsUpAsAFirstRun()
+    {
+        TakeOff();
+        Game.god = true;
+        RunUntil(() => Game.score > 55f, 20f); // the ramp of 50 m runs until 75 m
+        DieWithoutRevive();
+        Click("Restart");
+        RunUntil(() => Game.gamePlay, 5f);
+        RunUntil(() => Game.score > 80f, 30f);
+        Assert.Equal(9f, Game.currentSpeed);
+        Assert.InRange(Game.flyingSpeed, 8.9f, 9f);
+    }
+
+    [Fact]
     public void FinishedQuestShowsItsBannerGivesStarsAndIsReplacedAfterAFullDeath()
     {
         TakeOff();
