@@ -72,7 +72,7 @@ public class AnimationController : MonoBehaviour
 
     public float gradientBonus = 1f;
 
-    int currentGradientBonus = 0;
+    public int currentGradientBonus = 0;
 
     /// <summary>
     /// Toggles the sound and statistics buttons open or closed.
@@ -335,8 +335,8 @@ public class AnimationController : MonoBehaviour
             gradientBonusSlider.value += 1f * Time.deltaTime;
             yield return null;
         }
-        // The index goes up on every call and is never reset here, so the number of calls must
-        // stay below the length of gradientBonuses.
+        // The index goes up on every call and is reset by RestartLevel, so the number of calls in
+        // a run must stay below the length of gradientBonuses.
         gradientBonuses[currentGradientBonus].SetBool("Hide", false);
         gradientBonuses[currentGradientBonus].SetTrigger("Show");
         currentGradientBonus++;

@@ -1864,6 +1864,7 @@ public class GameController : MonoBehaviour
         ShopManager.instance.moneyCoef = 1;
         speedIncreaseCoef = 0.5f;
         AnimationController.instance.gradientBonus = 1;
+        AnimationController.instance.currentGradientBonus = 0;
         AnimationController.instance.gradientBonusSlider.value = 1;
 
         foreach (var gradientBonus in AnimationController.instance.gradientBonuses)

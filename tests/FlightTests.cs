@@ -154,6 +154,13 @@ public class FlightTests : GameTest
         Assert.Equal(1, Data.successfulGradientPassedPR);
         RunUntil(() => Game.flyingSpeed == StagesController.instance.stagesSpeeds[1], 10f);
         Assert.Equal(1, RandomSpawner.instance.obstacleCounter);
+
+        DieWithoutRevive(); // the next run's first bonus reveals the first icon again
+        Click("Restart");
+        RunUntil(() => StagesController.instance.currentStage == 2, 120f);
+        Animator[] icons = AnimationController.instance.gradientBonuses;
+        RunUntil(() => !icons[0].GetBool("Hide"), 10f);
+        Assert.True(icons[1].GetBool("Hide"));
     }
 
     [Fact]
