@@ -1820,9 +1820,14 @@ public class GameController : MonoBehaviour
         Time.timeScale = 1;
         BgControllerGp.instance.gradientStart = false;
         Debug.Log("Restart");
-        // The score is cleared before PRinfo. The run totals are added to the global stats only if
-        // fullDeath is still true here.
+        // The score is cleared before PRinfo. After a full death the death screen has already added
+        // the run to the global stats, so it is saved here, as ExitMenu does, and PRinfo only clears.
         score = 0;
+        if (fullDeath == true)
+        {
+            DataControll.instance.Save();
+        }
+        fullDeath = false;
         PRinfo();
         QuestManager.instance.UncompleteQuestsWhenExitGame();
 
@@ -1884,7 +1889,6 @@ public class GameController : MonoBehaviour
         leftturn = false;
         rightturn = false;
         preGamePlay = false;
-        fullDeath = false;
         isRestarting = false;
         gamePlay = false;
         dieReady = false;

@@ -274,6 +274,10 @@ public class FlightTests : GameTest
         Data.coinsPR = 5;
         DieWithoutRevive();
         Click("Restart");
+        Assert.Equal(1, Data.flightsGS);
+        string save = Path.Combine(saveDir, "norrovo.dat");
+        Assert.True(File.Exists(save)); // saved after the full death, as Menu does
+        File.Delete(save);
         Assert.Equal(0, Data.coinsPR);
         Assert.Equal(1, StagesController.instance.currentStage);
         Assert.InRange(Game.score, 0f, 1f);
@@ -285,7 +289,7 @@ public class FlightTests : GameTest
         Click("Menu");
         Engine.Frame();
         Assert.Equal("Menu", SceneManager.GetSceneAt(0).name);
-        Assert.True(File.Exists(Path.Combine(saveDir, "norrovo.dat")));
+        Assert.True(File.Exists(save));
     }
 
     [Fact]
