@@ -1481,14 +1481,14 @@ public class GameController : MonoBehaviour
     {
         // Speed rises evenly over the next 25 m of score, not over time. For example, going from 8
         // to 9 adds 0.04 per meter. If a gradient starts, the ramp stops early and leaves the
-        // speed where it is.
+        // speed where it is; a restart stops it too.
         float difference = (increasedSpeed - flyingSpeed) / 25;
 
         float startSpeed = flyingSpeed;
 
         float startScore = score;
 
-        while (score - startScore < 25 && StagesController.instance.isGradient == false)
+        while (score - startScore < 25 && StagesController.instance.isGradient == false && restarting == false)
         {
             flyingSpeed = startSpeed + difference * (score - startScore);
 
@@ -1820,9 +1820,14 @@ public class GameController : MonoBehaviour
         Time.timeScale = 1;
         BgControllerGp.instance.gradientStart = false;
         Debug.Log("Restart");
-        // The score is cleared before PRinfo. The run totals are added to the global stats only if
-        // fullDeath is still true here.
+        // The score is cleared before PRinfo. After a full death the death screen has already added
+        // the run to the global stats, so it is saved here, as ExitMenu does, and PRinfo only clears.
         score = 0;
+        if (fullDeath == true)
+        {
+            DataControll.instance.Save();
+        }
+        fullDeath = false;
         PRinfo();
         QuestManager.instance.UncompleteQuestsWhenExitGame();
 
@@ -1862,7 +1867,9 @@ public class GameController : MonoBehaviour
 
 
         ShopManager.instance.moneyCoef = 1;
+        speedIncreaseCoef = 0.5f;
         AnimationController.instance.gradientBonus = 1;
+        AnimationController.instance.currentGradientBonus = 0;
         AnimationController.instance.gradientBonusSlider.value = 1;
 
         foreach (var gradientBonus in AnimationController.instance.gradientBonuses)
@@ -1882,7 +1889,6 @@ public class GameController : MonoBehaviour
         leftturn = false;
         rightturn = false;
         preGamePlay = false;
-        fullDeath = false;
         isRestarting = false;
         gamePlay = false;
         dieReady = false;

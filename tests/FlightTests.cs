@@ -177,6 +177,32 @@ public class FlightTests : GameTest
         Assert.Equal(1, Data.successfulGradientPassedPR);
         RunUntil(() => Game.flyingSpeed == StagesController.instance.stagesSpeeds[1], 10f);
         Assert.Equal(1, RandomSpawner.instance.obstacleCounter);
+
+        DieWithoutRevive(); // the next run's first bonus reveals the first icon again
+        Click("Restart");
+        RunUntil(() => StagesController.instance.currentStage == 2, 120f);
+        Animator[] icons = AnimationController.instance.gradientBonuses;
+        RunUntil(() => !icons[0].GetBool("Hide"), 10f);
+        Assert.True(icons[1].GetBool("Hide"));
+    }
+
+    [Fact]
+    public void ArrowChallengeCompletesAtThirteenBoxes()
+    {
+        TakeOff();
+        Game.god = true;
+        StagesController.instance.currentGradient = 2; // the next challenge is the arrows
+        RunUntil(() => StagesController.instance.onGradient, 60f);
+        BoxesController boxes = StagesController.instance.BoxesGR3.GetComponent<BoxesController>();
+        while (boxes.currentBox < 13)
+        {
+            RunUntil(() => StagesController.instance.gradient3CanSwipe && GameObject.FindGameObjectWithTag("Arrow") != null, 3f);
+            string arrow = GameObject.FindGameObjectWithTag("Arrow").name; // ArrowUp, ArrowRight, ArrowDown, ArrowLeft
+            Host.Swipe(arrow.StartsWith("ArrowR") ? 300f : arrow.StartsWith("ArrowL") ? -300f : 0f, arrow.StartsWith("ArrowU") ? 300f : arrow.StartsWith("ArrowD") ? -300f : 0f);
+        }
+        RunUntil(() => StagesController.instance.currentStage == 2, 60f);
+        Assert.Equal(1.5f, AnimationController.instance.gradientBonus);
+        Assert.Equal(1, Data.successfulGradientPassedPR);
     }
 
     [Fact]
@@ -201,6 +227,16 @@ public class FlightTests : GameTest
     }
 
     [Fact]
+    public void ClosingTheFirstTutorialResumesWhenTheSecondIsOffForGood()
+    {
+        TakeOff(tutorials: true);
+        StagesController.instance.tutorials[1].GetComponent<TutorialsControll>().dontShowAgain = true;
+        Engine.Frame();
+        Click("SkipTutorial");
+        RunUntil(() => Time.timeScale == 1f, 3f);
+    }
+
+    [Fact]
     public void PauseFreezesWithQuestsAndResumeCountsDown()
     {
         TakeOff();
@@ -220,6 +256,9 @@ public class FlightTests : GameTest
         Assert.Equal("", Host.Do("pause"));
         Assert.True(Game.isPause && Game.IntPause.activeSelf);
         Assert.True(File.Exists(Path.Combine(saveDir, "jalnetix.dat")));
+        Assert.Equal("", Host.Do("resume"));
+        Click("Resume");
+        Assert.True(Game.IntGame.activeSelf);
     }
 
     [Fact]
@@ -235,6 +274,9 @@ public class FlightTests : GameTest
         RunUntil(() => Game.gamePlay && !Game.preGamePlay, 10f);
         Assert.True(Game.isAlive);
         Assert.False(Game.IntRevive.activeSelf);
+        Engine.Run(1f); // clicked while still falling, the revive climbs back and flies on
+        Assert.True(Game.isAlive);
+        Assert.InRange(Balloon.position.y, -5.2f, -4.5f);
 
         Data.coinsPR = 40;
         AnimationController.instance.gradientBonus = 1.5f;
@@ -255,6 +297,10 @@ public class FlightTests : GameTest
         Data.coinsPR = 5;
         DieWithoutRevive();
         Click("Restart");
+        Assert.Equal(1, Data.flightsGS);
+        string save = Path.Combine(saveDir, "norrovo.dat");
+        Assert.True(File.Exists(save)); // saved after the full death, as Menu does
+        File.Delete(save);
         Assert.Equal(0, Data.coinsPR);
         Assert.Equal(1, StagesController.instance.currentStage);
         Assert.InRange(Game.score, 0f, 1f);
@@ -266,7 +312,21 @@ public class FlightTests : GameTest
         Click("Menu");
         Engine.Frame();
         Assert.Equal("Menu", SceneManager.GetSceneAt(0).name);
-        Assert.True(File.Exists(Path.Combine(saveDir, "norrovo.dat")));
+        Assert.True(File.Exists(save));
+    }
+
+    [Fact]
+    public void RestartAfterDyingInASpeedRampSpeedsUpAsAFirstRun()
+    {
+        TakeOff();
+        Game.god = true;
+        RunUntil(() => Game.score > 55f, 20f); // the ramp of 50 m runs until 75 m
+        DieWithoutRevive();
+        Click("Restart");
+        RunUntil(() => Game.gamePlay, 5f);
+        RunUntil(() => Game.score > 80f, 30f);
+        Assert.Equal(9f, Game.currentSpeed);
+        Assert.InRange(Game.flyingSpeed, 8.9f, 9f);
     }
 
     [Fact]
