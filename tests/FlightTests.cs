@@ -164,26 +164,33 @@ public class FlightTests : GameTest
         Assert.True(Mathf.Abs(Balloon.position.x) > 2f); // blown out of the zone: its time stops
         Assert.Equal(need, StagesController.instance.needTimerForBalance1);
 
-        string held = ""; // steering against the drift brings it back and holds it
-        for (int i = 0; i < 3000 && StagesController.instance.currentStage == 1; i++)
+        void SteerToTheNextStage() // against the drift: it brings the balloon back and holds it
         {
-            string side = Balloon.position.x > 0.3f ? "Left" : Balloon.position.x < -0.3f ? "Right" : "";
-            if (side == held) { Engine.Frame(); continue; }
-            if (held != "") Host.Do("up " + held);
-            if (side != "") Host.Do("down " + side);
-            held = side;
+            string held = "";
+            for (int i = 0; i < 3000 && StagesController.instance.currentStage == 1; i++)
+            {
+                string side = Balloon.position.x > 0.3f ? "Left" : Balloon.position.x < -0.3f ? "Right" : "";
+                if (side == held) { Engine.Frame(); continue; }
+                if (held != "") Host.Do("up " + held);
+                if (side != "") Host.Do("down " + side);
+                held = side;
+            }
         }
+        SteerToTheNextStage();
         Assert.Equal(1.5f, AnimationController.instance.gradientBonus);
         Assert.Equal(1, Data.successfulGradientPassedPR);
         RunUntil(() => Game.flyingSpeed == StagesController.instance.stagesSpeeds[1], 10f);
         Assert.Equal(1, RandomSpawner.instance.obstacleCounter);
+        Animator[] icons = AnimationController.instance.gradientBonuses;
+        RunUntil(() => icons[0].GetBool("Show"), 5f);
 
         DieWithoutRevive(); // the next run's first bonus reveals the first icon again
         Click("Restart");
-        RunUntil(() => StagesController.instance.currentStage == 2, 120f);
-        Animator[] icons = AnimationController.instance.gradientBonuses;
+        Assert.True(icons[0].GetBool("Hide"));
+        RunUntil(() => StagesController.instance.onGradient, 120f);
+        SteerToTheNextStage();
         RunUntil(() => !icons[0].GetBool("Hide"), 10f);
-        Assert.True(icons[1].GetBool("Hide"));
+        Assert.False(icons[1].GetBool("Show"));
     }
 
     [Fact]
