@@ -116,7 +116,8 @@ namespace UnityEngine
     /// <summary>
     /// Keeps the triggers and bools set on it. The host gives it the events its clips would fire: each runs at
     /// step 6 of the frame in which SetTrigger(name) or SetBool(name, value) was called (or, where the host gave
-    /// the clip a length, once that much scaled time has passed), while the animator's object is active. A method-name event calls that method on the behaviours of the animator's own object.
+    /// the clip a length, once that much scaled time has passed), while the animator's object is active. A
+    /// method-name event calls that method on the behaviours of the animator's own object.
     /// </summary>
     public class Animator : Behaviour
     {
