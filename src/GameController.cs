@@ -413,7 +413,7 @@ public class GameController : MonoBehaviour
         isRestarting = false;
         preGamePlay = true;
 
-        // Single-use items are applied only once per run, until ItemsFunctionality clears
+        // Single-use items are applied only once per run, until RestartLevel clears
         // singleItemUsed.
         if (ItemsFunctionality.instance.singleItemUsed == false)
         {
@@ -1819,6 +1819,7 @@ public class GameController : MonoBehaviour
         restarting = true;
         Time.timeScale = 1;
         BgControllerGp.instance.gradientStart = false;
+        BgControllerGp.instance.spawned = false;
         Debug.Log("Restart");
         // The score is cleared before PRinfo. After a full death the death screen has already added
         // the run to the global stats, so it is saved here, as ExitMenu does, and PRinfo only clears.
@@ -1832,6 +1833,22 @@ public class GameController : MonoBehaviour
         QuestManager.instance.UncompleteQuestsWhenExitGame();
 
         //stages reset
+        // The last run's stage and challenge coroutines end here, with the approach that the
+        // backgrounds started, and the flags that they would have cleared are cleared.
+        StagesController.instance.StopAllCoroutines();
+        foreach (GameObject bg in bgs)
+        {
+            bg.GetComponent<RepeatingBg>().StopAllCoroutines();
+        }
+        StagesController.instance.gradient1BalanceObjSpawned = false;
+        StagesController.instance.gradient2BombsSpawned = false;
+        StagesController.instance.gradient4NeedMove = true;
+        StagesController.instance.gradientChallangeCompleted = false;
+        StagesController.instance.arrowAllowed = true;
+        StagesController.instance.isWindy = false;
+        StagesController.instance.windChoosen = false;
+        StagesController.instance.meteoritRainSpawned = false;
+        StagesController.instance.siavoSpawnedST4 = false;
         StagesController.instance.isGradient = false;
         StagesController.instance.onGradient = false;
         StagesController.instance.GR3_Coef = 1;
@@ -1867,6 +1884,7 @@ public class GameController : MonoBehaviour
 
 
         ShopManager.instance.moneyCoef = 1;
+        ItemsFunctionality.instance.singleItemUsed = false;
         speedIncreaseCoef = 0.5f;
         AnimationController.instance.gradientBonus = 1;
         AnimationController.instance.currentGradientBonus = 0;

@@ -68,7 +68,7 @@ public class StagesController : MonoBehaviour
     public bool rainEnabled;
     public GameObject[] siavoTypes;
     public bool siavoEnabled;
-    bool siavoSpawnedST4;
+    public bool siavoSpawnedST4;
     public GameObject starsST5;
     public bool starsEnabled;
 
@@ -117,8 +117,8 @@ public class StagesController : MonoBehaviour
 
     public bool flag;
 
-    bool arrowAllowed = true;
-    bool gradient4NeedMove = true;
+    public bool arrowAllowed = true;
+    public bool gradient4NeedMove = true;
     /// <summary>
     /// Number of hits needed in gradient 4. It goes down on a hit and goes up on a miss once the
     /// level is above 0.
@@ -179,11 +179,11 @@ public class StagesController : MonoBehaviour
 
     bool coinGap;
 
-    bool gradient1BalanceObjSpawned;
-    bool gradient2BombsSpawned;
+    public bool gradient1BalanceObjSpawned;
+    public bool gradient2BombsSpawned;
 
-    bool isWindy;
-    bool windChoosen;
+    public bool isWindy;
+    public bool windChoosen;
 
     bool gradient3EndObstacleSpawned;
     bool gradientStartPosReached;
@@ -192,7 +192,7 @@ public class StagesController : MonoBehaviour
     bool gradient4Swipped;
     bool gradient3Swipped;
 
-    bool meteoritRainSpawned;
+    public bool meteoritRainSpawned;
 
     public bool secondTutor = false;
 

@@ -194,6 +194,41 @@ public class FlightTests : GameTest
     }
 
     [Fact]
+    public void RestartFromDeathBeforeOrPauseInTheApproachOrInsideTheBalanceChallengeFliesAsAFirstRun()
+    {
+        StagesController stages = StagesController.instance;
+        void Restart()
+        {
+            Click("Pause");
+            Click("Restart");
+            RunUntil(() => Game.gamePlay, 5f);
+        }
+        TakeOff();
+        Game.god = true;
+        RunUntil(() => BgControllerGp.instance.spawned, 60f); // 100 m: the approach begins at the next wrap
+        DieWithoutRevive();
+        Click("Restart");
+        RunUntil(() => Game.gamePlay, 5f);
+        RunUntil(() => stages.isGradient, 60f);
+        Assert.True(Game.score > 100f);
+        Restart(); // paused in the approach
+        BgControllerGp.instance.pointForGradient = 200; // the next approach comes later than the last one
+        RunUntil(() => Game.score > 150f, 60f);
+        Assert.False(stages.onGradient);
+        RunUntil(() => GameObject.FindGameObjectWithTag("BalanceObj") != null, 60f);
+        RunUntil(() => GameObject.FindGameObjectWithTag("Wind") != null, 5f);
+        Restart(); // paused inside the challenge, in a gust
+        RunUntil(() => GameObject.FindGameObjectWithTag("BalanceObj") != null, 60f);
+        Assert.True(Game.score > 200f);
+        RunUntil(() => GameObject.FindGameObjectWithTag("Wind") != null, 5f);
+        Assert.Equal(1, stages.currentStage);
+        RunUntil(() => stages.currentStage > 1, 30f);
+        Engine.Run(1f);
+        Assert.Equal(2, stages.currentStage);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void ArrowChallengeCompletesAtThirteenBoxes()
     {
         TakeOff();

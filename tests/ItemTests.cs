@@ -38,6 +38,12 @@ public class ItemTests : GameTest
         Assert.False(Game.god);
         Engine.Run(10f);
         Assert.True(button.activeSelf); // reloaded
+
+        Click("Pause");
+        Click("Restart"); // the next run applies the single again and spends its last charge
+        RunUntil(() => Game.gamePlay, 5f);
+        Assert.Equal(2, ShopManager.instance.moneyCoef);
+        Assert.Equal(0, ShopManager.instance.singleItemsStatus[20]);
     }
 
     [Fact]

@@ -424,7 +424,7 @@ namespace UnityEngine
             catch (Exception e) { r.done = true; Report(r.where, e); }
         }
 
-        static void StopRoutines(MonoBehaviour b)
+        internal static void StopRoutines(MonoBehaviour b)
         {
             foreach (Routine r in routines) if (r.owner == (object)b) r.done = true;
         }

@@ -149,6 +149,7 @@ namespace UnityEngine
         internal bool awoken, live, started; // live: Awake and OnEnable done and active in the hierarchy
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
+        public void StopAllCoroutines() => Engine.StopRoutines(this);
     }
 
     /// <summary>Position is the parent's position plus localPosition; rotation is kept as Euler angles.</summary>
