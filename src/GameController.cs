@@ -1771,6 +1771,7 @@ public class GameController : MonoBehaviour
 
         StagesController.instance.timerText.gameObject.SetActive(false);
         StagesController.instance.GR4_FunText.gameObject.SetActive(false);
+        StagesController.instance.GR4_FunText.text = string.Empty;
         StagesController.instance.GR4_CounterText.gameObject.SetActive(false);
         Destroy(GameObject.FindGameObjectWithTag("GR4_Object"));
         Destroy(GameObject.FindGameObjectWithTag("GR3_Object"));
@@ -1814,6 +1815,7 @@ public class GameController : MonoBehaviour
         AnimationController.instance.smallBalloon.GetComponent<Image>().color = Color.white;
 
         StagesController.instance.BoxesGR3.SetActive(false);
+        GameObject.FindGameObjectWithTag("GR3_MovePart").transform.position = new Vector2(-5.5f, 11);
 
         // Makes DeathBomb skip its drop, and PreGamePlay keeps using the restart flight.
         restarting = true;
@@ -1859,10 +1861,24 @@ public class GameController : MonoBehaviour
         StagesController.instance.GR4_currentX = 0;
         StagesController.instance.GR4_currentFun = 0;
         StagesController.instance.GR4_swipes = 0;
+        StagesController.instance.gradient4ObjSpawned = false;
+        StagesController.instance.swipes4Gradient = 15;
 
         StagesController.instance.needTimerForBalance1 = 8;
 
         StagesController.instance.maxSuccSwipesGR3 = 0;
+        StagesController.instance.gradient3ArrowSpawned = false;
+        BoxesController boxes = StagesController.instance.BoxesGR3.GetComponent<BoxesController>();
+        boxes.currentBox = 0;
+        boxes.currentLvl = 0;
+        foreach (Slider box in boxes.boxes)
+        {
+            box.value = 0;
+        }
+        for (int i = 0; i < boxes.boxLevels.Length; i++)
+        {
+            boxes.boxLevels[i].SetActive(i == 0);
+        }
 
         StagesController.instance.reach2Location = false;
         StagesController.instance.reach500m = false;
@@ -1886,6 +1902,7 @@ public class GameController : MonoBehaviour
         ShopManager.instance.moneyCoef = 1;
         ItemsFunctionality.instance.singleItemUsed = false;
         speedIncreaseCoef = 0.5f;
+        spawnRateIncreaseCoef = 0f;
         AnimationController.instance.gradientBonus = 1;
         AnimationController.instance.currentGradientBonus = 0;
         AnimationController.instance.gradientBonusSlider.value = 1;

@@ -123,7 +123,7 @@ public class StagesController : MonoBehaviour
     /// Number of hits needed in gradient 4. It goes down on a hit and goes up on a miss once the
     /// level is above 0.
     /// </summary>
-    int swipes4Gradient = 15;
+    public int swipes4Gradient = 15;
 
     public bool sideChoosen;
     public bool coinSpawned;
@@ -187,7 +187,7 @@ public class StagesController : MonoBehaviour
 
     bool gradient3EndObstacleSpawned;
     bool gradientStartPosReached;
-    bool gradient4ObjSpawned;
+    public bool gradient4ObjSpawned;
 
     bool gradient4Swipped;
     bool gradient3Swipped;

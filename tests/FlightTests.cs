@@ -206,9 +206,12 @@ public class FlightTests : GameTest
         TakeOff();
         Game.god = true;
         RunUntil(() => BgControllerGp.instance.spawned, 60f); // 100 m: the approach begins at the next wrap
+        Assert.Equal(3.1f, Game.spawnRateObstacles, 3);
         DieWithoutRevive();
         Click("Restart");
         RunUntil(() => Game.gamePlay, 5f);
+        RunUntil(() => Game.score > 20f, 10f);
+        Assert.Equal(3.2f, Game.spawnRateObstacles, 3); // bombs are spaced as in a first run
         RunUntil(() => stages.isGradient, 60f);
         Assert.True(Game.score > 100f);
         Restart(); // paused in the approach
@@ -233,18 +236,68 @@ public class FlightTests : GameTest
     {
         TakeOff();
         Game.god = true;
-        StagesController.instance.currentGradient = 2; // the next challenge is the arrows
-        RunUntil(() => StagesController.instance.onGradient, 60f);
-        BoxesController boxes = StagesController.instance.BoxesGR3.GetComponent<BoxesController>();
-        while (boxes.currentBox < 13)
+        StagesController stages = StagesController.instance;
+        BoxesController boxes = stages.BoxesGR3.GetComponent<BoxesController>();
+        int AnswerTheArrows(int most)
         {
-            RunUntil(() => StagesController.instance.gradient3CanSwipe && GameObject.FindGameObjectWithTag("Arrow") != null, 3f);
-            string arrow = GameObject.FindGameObjectWithTag("Arrow").name; // ArrowUp, ArrowRight, ArrowDown, ArrowLeft
-            Host.Swipe(arrow.StartsWith("ArrowR") ? 300f : arrow.StartsWith("ArrowL") ? -300f : 0f, arrow.StartsWith("ArrowU") ? 300f : arrow.StartsWith("ArrowD") ? -300f : 0f);
+            stages.currentGradient = 2; // the next challenge is the arrows
+            RunUntil(() => stages.onGradient, 60f);
+            int swipes = 0;
+            for (; boxes.currentBox < 13 && swipes < most; swipes++)
+            {
+                RunUntil(() => stages.gradient3CanSwipe && GameObject.FindGameObjectWithTag("Arrow") != null, 3f);
+                string arrow = GameObject.FindGameObjectWithTag("Arrow").name; // ArrowUp, ArrowRight, ArrowDown, ArrowLeft
+                Host.Swipe(arrow.StartsWith("ArrowR") ? 300f : arrow.StartsWith("ArrowL") ? -300f : 0f, arrow.StartsWith("ArrowU") ? 300f : arrow.StartsWith("ArrowD") ? -300f : 0f);
+            }
+            return swipes;
         }
-        RunUntil(() => StagesController.instance.currentStage == 2, 60f);
+        void Restart()
+        {
+            Click("Pause");
+            Click("Restart");
+        }
+        Assert.True(AnswerTheArrows(99) >= 13); // one right swipe fills one box
+        Assert.True(boxes.boxLevels[2].activeSelf); // through the three levels' boxes
+        RunUntil(() => stages.currentStage == 2, 60f);
         Assert.Equal(1.5f, AnimationController.instance.gradientBonus);
         Assert.Equal(1, Data.successfulGradientPassedPR);
+
+        Restart();
+        Assert.True(boxes.boxLevels[0].activeSelf && !boxes.boxLevels[2].activeSelf);
+        Assert.All(boxes.boxes, box => Assert.Equal(0f, box.value));
+        Assert.Equal(3, AnswerTheArrows(3)); // the restarted run's boxes start empty
+        Restart(); // in the middle of the arrows
+        RunUntil(() => stages.currentStage == 2, 120f); // the balance challenge ends as in a first run
+        Assert.Empty(Engine.Errors);
+        Assert.True(AnswerTheArrows(99) >= 13);
+        Assert.True(boxes.boxLevels[2].activeSelf);
+    }
+
+    [Fact]
+    public void TimingChallengeCountsHitsOverTheCentreAndARestartedRunNeedsAllFifteen()
+    {
+        TakeOff();
+        Game.god = true;
+        StagesController stages = StagesController.instance;
+        void ReachTheZone()
+        {
+            stages.currentGradient = 3; // the next challenge is the moving zone
+            RunUntil(() => stages.onGradient && GameObject.FindGameObjectWithTag("GR4_Moving") != null, 60f);
+            Assert.Equal("15", stages.GR4_CounterText.text);
+        }
+        ReachTheZone();
+        for (int hits = 0; hits < 3; hits++)
+        {
+            RunUntil(() => stages.gradient4IsSwipped, 5f);
+            Host.Swipe(0f, 300f);
+        }
+        Assert.Equal("12", stages.GR4_CounterText.text);
+        Click("Pause"); // while the hit's "X3" shows
+        Click("Restart");
+        ReachTheZone();
+        Assert.Equal("", stages.GR4_FunText.text);
+        Engine.Run(1f);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
