@@ -197,12 +197,6 @@ public class FlightTests : GameTest
     public void RestartFromDeathBeforeOrPauseInTheApproachOrInsideTheBalanceChallengeFliesAsAFirstRun()
     {
         StagesController stages = StagesController.instance;
-        void Restart()
-        {
-            Click("Pause");
-            Click("Restart");
-            RunUntil(() => Game.gamePlay, 5f);
-        }
         TakeOff();
         Game.god = true;
         RunUntil(() => BgControllerGp.instance.spawned, 60f); // 100 m: the approach begins at the next wrap
@@ -214,13 +208,13 @@ public class FlightTests : GameTest
         Assert.Equal(3.2f, Game.spawnRateObstacles, 3); // bombs are spaced as in a first run
         RunUntil(() => stages.isGradient, 60f);
         Assert.True(Game.score > 100f);
-        Restart(); // paused in the approach
+        PauseAndRestart(); // paused in the approach
         BgControllerGp.instance.pointForGradient = 200; // the next approach comes later than the last one
         RunUntil(() => Game.score > 150f, 60f);
         Assert.False(stages.onGradient);
         RunUntil(() => GameObject.FindGameObjectWithTag("BalanceObj") != null, 60f);
         RunUntil(() => GameObject.FindGameObjectWithTag("Wind") != null, 5f);
-        Restart(); // paused inside the challenge, in a gust
+        PauseAndRestart(); // paused inside the challenge, in a gust
         RunUntil(() => GameObject.FindGameObjectWithTag("BalanceObj") != null, 60f);
         Assert.True(Game.score > 200f);
         RunUntil(() => GameObject.FindGameObjectWithTag("Wind") != null, 5f);
@@ -251,22 +245,17 @@ public class FlightTests : GameTest
             }
             return swipes;
         }
-        void Restart()
-        {
-            Click("Pause");
-            Click("Restart");
-        }
         Assert.True(AnswerTheArrows(99) >= 13); // one right swipe fills one box
         Assert.True(boxes.boxLevels[2].activeSelf); // through the three levels' boxes
         RunUntil(() => stages.currentStage == 2, 60f);
         Assert.Equal(1.5f, AnimationController.instance.gradientBonus);
         Assert.Equal(1, Data.successfulGradientPassedPR);
 
-        Restart();
+        PauseAndRestart();
         Assert.True(boxes.boxLevels[0].activeSelf && !boxes.boxLevels[2].activeSelf);
         Assert.All(boxes.boxes, box => Assert.Equal(0f, box.value));
         Assert.Equal(3, AnswerTheArrows(3)); // the restarted run's boxes start empty
-        Restart(); // in the middle of the arrows
+        PauseAndRestart(); // in the middle of the arrows
         RunUntil(() => stages.currentStage == 2, 120f); // the balance challenge ends as in a first run
         Assert.Empty(Engine.Errors);
         Assert.True(AnswerTheArrows(99) >= 13);
@@ -292,8 +281,7 @@ public class FlightTests : GameTest
             Host.Swipe(0f, 300f);
         }
         Assert.Equal("12", stages.GR4_CounterText.text);
-        Click("Pause"); // while the hit's "X3" shows
-        Click("Restart");
+        PauseAndRestart(); // while the hit's "X3" shows
         ReachTheZone();
         Assert.Equal("", stages.GR4_FunText.text);
         Engine.Run(1f);

@@ -47,6 +47,14 @@ public abstract class GameTest : IDisposable
         Assert.True(Game.gamePlay);
     }
 
+    /// <summary>Pauses the flight and restarts it, then runs until the new run flies.</summary>
+    protected static void PauseAndRestart()
+    {
+        Click("Pause");
+        Click("Restart");
+        RunUntil(() => Game.gamePlay, 5f);
+    }
+
     protected static void RunUntil(Func<bool> done, float seconds)
     {
         for (int i = 0; i < seconds * 50 && !done(); i++) Engine.Frame();

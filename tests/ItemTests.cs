@@ -39,9 +39,7 @@ public class ItemTests : GameTest
         Engine.Run(10f);
         Assert.True(button.activeSelf); // reloaded
 
-        Click("Pause");
-        Click("Restart"); // the next run applies the single again and spends its last charge
-        RunUntil(() => Game.gamePlay, 5f);
+        PauseAndRestart(); // the next run applies the single again and spends its last charge
         Assert.Equal(2, ShopManager.instance.moneyCoef);
         Assert.Equal(0, ShopManager.instance.singleItemsStatus[20]);
     }
