@@ -254,12 +254,14 @@ public class FlightTests : GameTest
         PauseAndRestart();
         Assert.True(boxes.boxLevels[0].activeSelf && !boxes.boxLevels[2].activeSelf);
         Assert.All(boxes.boxes, box => Assert.Equal(0f, box.value));
-        Assert.Equal(3, AnswerTheArrows(3)); // the restarted run's boxes start empty
+        Assert.True(AnswerTheArrows(99) >= 13); // the restarted run fills all 13 boxes again
+        Assert.True(boxes.boxLevels[2].activeSelf);
+
+        PauseAndRestart();
+        Assert.Equal(3, AnswerTheArrows(3));
         PauseAndRestart(); // in the middle of the arrows
         RunUntil(() => stages.currentStage == 2, 120f); // the balance challenge ends as in a first run
         Assert.Empty(Engine.Errors);
-        Assert.True(AnswerTheArrows(99) >= 13);
-        Assert.True(boxes.boxLevels[2].activeSelf);
     }
 
     [Fact]
