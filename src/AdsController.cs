@@ -176,6 +176,7 @@ public class AdsController : MonoBehaviour
     public void CloseAdMenuWindow()
     {
         GameController.instance.IntStats.SetActive(true);
+        GameController.instance.IntShop.SetActive(true);
         AnimationController.instance.ShopDoor.gameObject.SetActive(true);
         GameController.instance.isRewardingMenu = false; ;
         menuAdWindow.SetActive(false);

@@ -11,13 +11,12 @@ public class BombST5 : MonoBehaviour
 
     void Start()
     {
-        // Only the last if/else decides the result: any coefficient outside -2 to -1 ends up with
-        // 2.5 to 3.5, which overrides the first branch.
+        // A coefficient from 0 down to just above -1 spins slowly, -1 to -2 faster, any other fastest.
         if (GameController.instance.spawnRateIncreaseCoef > -1 && GameController.instance.spawnRateIncreaseCoef <= 0f)
         {
             rotationScale = Random.Range(1.5f, 2.5f);
         }
-        if (GameController.instance.spawnRateIncreaseCoef >= -2f && GameController.instance.spawnRateIncreaseCoef <= -1f)
+        else if (GameController.instance.spawnRateIncreaseCoef >= -2f && GameController.instance.spawnRateIncreaseCoef <= -1f)
         {
 
             rotationScale = Random.Range(2f, 3.5f);

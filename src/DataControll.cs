@@ -42,8 +42,8 @@ public class DataControll : MonoBehaviour
     private void Start()
     {
         // Load must run before QuestManager.ApplyLoadedData, because ApplyLoadedData works on the
-        // quest arrays Load has just replaced. When no save file exists, the managers keep their
-        // own defaults and isData stays false.
+        // quest arrays Load has just replaced. When no save file exists or it can't be read, the
+        // managers keep their own defaults and isData stays false.
         Load();
         LoadSingle();
         QuestManager.instance.ApplyLoadedData();
@@ -116,13 +116,26 @@ public class DataControll : MonoBehaviour
             Debug.Log("LOAD Single");
             BinaryFormatter bf = new BinaryFormatter();
             // The binder limits which types the stream may create. Any type outside its list makes
-            // Deserialize throw, and that exception is not caught here.
+            // Deserialize throw.
             bf.Binder = new SaveDataBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/jalnetix.dat", FileMode.Open);
-            // An invalid or foreign file throws at this cast or inside Deserialize. In that case
-            // the stream is not closed and the loaded values are not applied.
-            DataSingle data = (DataSingle)bf.Deserialize(file);
-            file.Close();
+            // An invalid, truncated or foreign file throws at this cast or inside Deserialize. The
+            // stream is closed, the values are not applied and the game starts as with no file.
+            DataSingle data;
+            try
+            {
+                data = (DataSingle)bf.Deserialize(file);
+            }
+            catch (Exception e)
+            {
+                Debug.Log("Unreadable jalnetix.dat: " + e.Message);
+                isDataSingle = false;
+                return;
+            }
+            finally
+            {
+                file.Close();
+            }
             LoadDataSingle(data);
         }
     }
@@ -155,8 +168,22 @@ public class DataControll : MonoBehaviour
             bf.Binder = new SaveDataBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/norrovo.dat", FileMode.Open);
 
-            Data data = (Data)bf.Deserialize(file);
-            file.Close();
+            // As in LoadSingle, an unreadable file is closed and skipped.
+            Data data;
+            try
+            {
+                data = (Data)bf.Deserialize(file);
+            }
+            catch (Exception e)
+            {
+                Debug.Log("Unreadable norrovo.dat: " + e.Message);
+                isData = false;
+                return;
+            }
+            finally
+            {
+                file.Close();
+            }
             LoadData(data);
 
 

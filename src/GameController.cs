@@ -255,6 +255,7 @@ public class GameController : MonoBehaviour
             if (pastDeathWaiting == false)
             {
                 pastDeathWaiting = true;
+                time = 0;
                 StartCoroutine(WaitForDeath());
             }
 
@@ -812,7 +813,7 @@ public class GameController : MonoBehaviour
                         quest.currentAmount += sData.nearBombPQ;
                         break;
                     case 16:
-                        quest.currentAmount += sData.reach2LocationPQ;
+                        quest.currentAmount += sData.reach2LocationPQ + sData.reach3LocationPQ + sData.reach4LocationPQ;
                         break;
                     case 17:
                         quest.currentAmount += sData.succGRPQ;
@@ -1901,6 +1902,7 @@ public class GameController : MonoBehaviour
 
         ShopManager.instance.moneyCoef = 1;
         ItemsFunctionality.instance.singleItemUsed = false;
+        swipesCounter = 200;
         speedIncreaseCoef = 0.5f;
         spawnRateIncreaseCoef = 0f;
         AnimationController.instance.gradientBonus = 1;

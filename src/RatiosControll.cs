@@ -352,7 +352,7 @@ public class RatiosControll : MonoBehaviour
                      
                         break;
                     case 1:
-                        float xx1 = Random.Range(-1f, -1f);
+                        float xx1 = Random.Range(-1f, 1f);
                         Instantiate(StagesController.instance.coinStyles4[r], new Vector2(xx1, 17), Quaternion.identity);
                        
                         break;

@@ -124,7 +124,7 @@ public class ShopManager : MonoBehaviour
                     CloseShop();
                 }
             }
-            else if (fingerEnd.y - fingerStart.y > 60 && !GameController.instance.isPainting
+            else if (fingerEnd.y - fingerStart.y > 60 && GameController.instance.isShop && !GameController.instance.isPainting
                 && !GameController.instance.isGadgetShop && !GameController.instance.isSinglesShop)
             {
                 OpenGadgetShop();
@@ -595,8 +595,9 @@ public class ShopManager : MonoBehaviour
                             currentItem.buy.GetComponentInChildren<Text>().text = "Buy" + "\n" + needItem.cost.ToString() + "yar";
                         }
                         else {
+                            currentItem.buy.gameObject.SetActive(false);
                                                         currentItem.GrayBtn.SetActive(true);
-                            currentItem.buy.GetComponentInChildren<Text>().text = "Buy" + "\n" + needItem.cost.ToString() + "yar";
+                            currentItem.GrayBtn.GetComponentInChildren<Text>().text = "Buy" + "\n" + needItem.cost.ToString() + "yar";
 
                         }
                         break;
@@ -645,11 +646,17 @@ public class ShopManager : MonoBehaviour
                     currentItem.ItemActive.SetActive(true);
                     currentItem.BgActive.SetActive(true);
                 }
-                if (sData.coinsGD > needItem.cost)
+                if (sData.coinsGD >= needItem.cost)
                 {
                     currentItem.GrayBtn.SetActive(false);
                     currentItem.buy.gameObject.SetActive(true);
                     currentItem.buy.GetComponentInChildren<Text>().text = "Buy" + "\n" + needItem.cost.ToString() + "yar";
+                }
+                else
+                {
+                    currentItem.GrayBtn.SetActive(true);
+                    currentItem.buy.gameObject.SetActive(false);
+                    currentItem.GrayBtn.GetComponentInChildren<Text>().text = "Buy" + "\n" + needItem.cost.ToString() + "yar";
                 }
                                 
                 if (singleItemsStatus[needItem.id] > 0)

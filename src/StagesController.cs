@@ -291,9 +291,7 @@ public class StagesController : MonoBehaviour
                         if (!reach3Location)
                         {
                             reach3Location = true;
-                            // Stages 3 and 4 also increase reach2LocationPQ. Stage 5 uses its own
-                            // counter.
-                            sData.reach2LocationPQ++;
+                            sData.reach3LocationPQ++;
                         }
                         MeteoritControll();
                         planeAllowed = false;
@@ -307,7 +305,7 @@ public class StagesController : MonoBehaviour
                         if (!reach4Location)
                         {
                             reach4Location = true;
-                            sData.reach2LocationPQ++;
+                            sData.reach4LocationPQ++;
                         }
                         planeAllowed = false;
                         GameController.instance.spawnRateObstacles = 4.5f + GameController.instance.spawnRateIncreaseCoef;
@@ -443,6 +441,11 @@ public class StagesController : MonoBehaviour
 
         if (needTimerForBalance1 <= 0)
         {
+            // The speed goes back to the stage's once, on the frame that completes the challenge.
+            if (!gradientChallangeCompleted)
+            {
+                StartCoroutine(NormalizeSpeedBeforeStage());
+            }
             gradientChallangeCompleted = true;
         }
         else
@@ -453,9 +456,6 @@ public class StagesController : MonoBehaviour
         {
             timerText.text = "Completed";
             timerText.GetComponent<Animator>().SetTrigger("Blink");
-            // This starts a new coroutine every frame while the challenge stays completed. Each
-            // copy adds its own speed step.
-            StartCoroutine(NormalizeSpeedBeforeStage());
         }
         else
         {

@@ -94,11 +94,14 @@ public class FlightTests : GameTest
         Assert.Equal(200, Game.swipesCounter);
         Host.Swipe(0f, 300f);
         Assert.Equal(199, Game.swipesCounter);
+        Assert.False(Game.isGadgetShop); // the shop's upward swipe waits for the shop
         Assert.Equal(1, Game.currentSwipeCounter);
         Assert.True(Game.flyingSpeed > speed);
         Engine.Run(2f);
         Host.Swipe(0f, -300f);
         Assert.Equal(198, Game.swipesCounter);
+        PauseAndRestart();
+        Assert.Equal(200, Game.swipesCounter); // each run has its own boosts
     }
 
     [Fact]
@@ -116,6 +119,12 @@ public class FlightTests : GameTest
         Assert.True(Game.currentSpeed > StagesController.instance.stagesSpeeds[0]);
         Assert.NotEqual(background, (Vector2)Game.bgs[0].transform.position);
         Assert.True(Game.isAlive);
+
+        Game.spawnRateIncreaseCoef = -0.5f; // stage 5's bombs spin slowly before the coefficient reaches -1
+        Transform spinning = Spawn(StagesController.instance.stageObstacles[4], Vector2.zero).GetComponent<BombST5>().bomb.transform;
+        Engine.Frame();
+        float turned = Mathf.Abs(spinning.eulerAngles.z);
+        Assert.InRange(System.Math.Min(turned, 360f - turned), 1.5f, 2.5f);
     }
 
     [Fact]
@@ -164,10 +173,10 @@ public class FlightTests : GameTest
         Assert.True(Mathf.Abs(Balloon.position.x) > 2f); // blown out of the zone: its time stops
         Assert.Equal(need, StagesController.instance.needTimerForBalance1);
 
-        void SteerToTheNextStage() // against the drift: it brings the balloon back and holds it
+        void SteerUntil(System.Func<bool> done) // against the drift: it brings the balloon back and holds it
         {
             string held = "";
-            for (int i = 0; i < 3000 && StagesController.instance.currentStage == 1; i++)
+            for (int i = 0; i < 3000 && !done(); i++)
             {
                 string side = Balloon.position.x > 0.3f ? "Left" : Balloon.position.x < -0.3f ? "Right" : "";
                 if (side == held) { Engine.Frame(); continue; }
@@ -175,7 +184,13 @@ public class FlightTests : GameTest
                 if (side != "") Host.Do("down " + side);
                 held = side;
             }
+            if (held != "") Host.Do("up " + held);
         }
+        void SteerToTheNextStage() => SteerUntil(() => StagesController.instance.currentStage > 1);
+        SteerUntil(() => StagesController.instance.gradientChallangeCompleted);
+        float slow = Game.flyingSpeed;
+        Engine.Run(0.5f);
+        Assert.InRange(Game.flyingSpeed, slow + 0.9f, slow + 1.1f); // back to the stage's speed at 2 a second
         SteerToTheNextStage();
         Assert.Equal(1.5f, AnimationController.instance.gradientBonus);
         Assert.Equal(1, Data.successfulGradientPassedPR);
@@ -393,7 +408,12 @@ public class FlightTests : GameTest
         Assert.True(Game.isAlive);
         Assert.InRange(Balloon.position.y, -5.2f, -4.5f);
 
-        DieWithoutRevive();
+        Game.isAlive = false;
+        RunUntil(() => Balloon.position.y < -19f, 2f);
+        Engine.Run(0.2f);
+        Assert.False(Game.dieReady); // this drop, too, waits 0.3 s below the screen
+        Click("SkipRevive");
+        RunUntil(() => Game.IntDeath.activeSelf, 5f);
         Click("Menu");
         Engine.Frame();
         Assert.Equal("Menu", SceneManager.GetSceneAt(0).name);

@@ -52,9 +52,13 @@ public class ItemTests : GameTest
         Click("Singles"); // reopening the singles keeps the single equipped
         Click("BackSection");
         Click("CloseShop");
+        QuestManager.instance.questIndexes = new[] { 5, 16, 0 }; // reach the second stage, reach a new stage
         TakeOff();
         Assert.True(global::Balloon.instance.magnet.activeSelf);
         Assert.Equal(3, StagesController.instance.currentStage);
+        Engine.Frame();
+        Assert.Equal(0, QuestManager.instance.quests[5].currentAmount);
+        Assert.Equal(1, QuestManager.instance.quests[16].currentAmount);
         Assert.Equal(2, RandomSpawner.instance.obstacleCounter);
         Assert.Equal(0, ShopManager.instance.singleItemsStatus[23]);
 

@@ -52,12 +52,20 @@ public class MenuTests : GameTest
 
         Click("Magnet/Buy");
         Assert.Equal(100, Data.coinsGD);
+        Assert.StartsWith("no active button", Host.Click("BombScanner/Buy")); // greyed out now
         Assert.Equal(1, ShopManager.instance.itemsStatus[1]);
         Click("Magnet/Equip");
         Assert.Equal(2, ShopManager.instance.itemsStatus[1]);
         Assert.Equal(1, ShopManager.instance.slotStatus[0]);
         Assert.Same(Item(1).itemBalloonImage, Game.startBalloon.GetComponent<BalloonItems>().item.sprite);
         Assert.Same(Item(1).itemBalloonImage, Game.gameBalloon.GetComponent<BalloonItems>().item.sprite);
+
+        Data.coinsGD = 300;
+        Click("Singles");
+        Click("CoinsX2/Buy");
+        Click("CoinsX2/Buy");
+        Assert.StartsWith("no active button", Host.Click("CoinsX2/Buy"));
+        Assert.Equal(0, Data.coinsGD);
 
         Click("BackSection");
         Click("CloseShop");
@@ -158,6 +166,7 @@ public class MenuTests : GameTest
         Assert.Equal(Data.coinsGD, Data.coinsEarnGS);
         Assert.InRange(AdsController.instance.timerLeft, 35000f, 45000f);
         Assert.False(Game.isRewardingMenu);
+        Assert.True(Game.IntShop.activeSelf); // the ad's window hid the shop's panel until it closed
 
         // The timer counts while the game is closed: the next start takes off the time since the save.
         AdsController.instance.timerLeft = 1000f;

@@ -1,6 +1,5 @@
 // Job 19: saving and loading (DataControll), and the save files' rules.
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 
@@ -78,13 +77,32 @@ public class SaveTests : GameTest
     }
 
     [Fact]
-    public void SaveFileHoldingAForeignTypeIsRefused()
+    public void SaveFileHoldingAForeignTypeOrCutShortIsSkippedClosedAndWrittenAgain()
     {
         LoadGamePlay();
         using (FileStream file = File.Create(Path.Combine(saveDir, "norrovo.dat")))
             new BinaryFormatter().Serialize(file, new System.Collections.ArrayList { 900 });
 
-        Assert.Throws<SerializationException>(() => DataControll.instance.Load());
+        DataControll.instance.Load();
+        Assert.False(DataControll.instance.isData);
         Assert.Equal(0, Data.coinsGD);
+
+        // Both files cut short, as by an app killed while saving: the next start goes on without them.
+        Data.coinsGD = 500;
+        DataControll.instance.Save();
+        DataControll.instance.SaveSingle();
+        foreach (string name in new[] { "norrovo.dat", "jalnetix.dat" })
+        {
+            string path = Path.Combine(saveDir, name);
+            byte[] bytes = File.ReadAllBytes(path);
+            File.WriteAllBytes(path, bytes[..(bytes.Length / 2)]);
+        }
+        Engine.Reset();
+        Scenes.Register();
+        LoadGamePlay();
+        Assert.Equal("isData: False\nisSingleData: False", DataControll.instance.status.text);
+        Assert.Equal(0, Data.coinsGD);
+        DataControll.instance.Save(); // the unread files were closed
+        DataControll.instance.SaveSingle();
     }
 }
