@@ -49,7 +49,7 @@ public class RatiosControll : MonoBehaviour
         // Mirror of the right edge: with bothSideX 8 this starts at x < -5.
         if (GameController.instance.balloon.position.x < -(bothSideX - 3) && GameController.instance.sideControll)
         {
-            Vector2 v = GameController.instance.balloon.velocity; ;
+            Vector2 v = GameController.instance.balloon.velocity;
             v.x = 0.9f;
             GameController.instance.balloon.velocity = v;
         }
@@ -182,53 +182,43 @@ public class RatiosControll : MonoBehaviour
                 {
                     case 0:
                         // The float overload includes both ends: here x falls in [-4, 4].
-                        float xxx = Random.Range(-4f,4f);
-                        Instantiate(StagesController.instance.coinStyles1[r],new Vector2(xxx,20),Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles1[r],new Vector2(Random.Range(-4f,4f),20),Quaternion.identity);
                        
                         break;
                     case 1:
-                        float xx1 = Random.Range(-3f, 3f);
-                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(xx1, 20), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(Random.Range(-3f, 3f), 20), Quaternion.identity);
                        
                         break;
                     case 2:
-                        float xx2 = Random.Range(-5f, 5f);
-                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(xx2, 20), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(Random.Range(-5f, 5f), 20), Quaternion.identity);
                         
                         break;
                     case 3:
-                        float xx3 = Random.Range(-3f, 3f);
-                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(xx3, 20), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(Random.Range(-3f, 3f), 20), Quaternion.identity);
                        
                         break;
                     case 4:
-                        float xx4 = Random.Range(-3.5f, 3.5f);
-                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(xx4, 20), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(Random.Range(-3.5f, 3.5f), 20), Quaternion.identity);
                        
                         break;
                     case 5:
-                        float xx5= Random.Range(-5f, 5f);
-                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(xx5, 20), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(Random.Range(-5f, 5f), 20), Quaternion.identity);
                        
                         break;
                     case 6:
-                        float xx6 = Random.Range(-5f, 5f);
-                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(xx6, 21), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(Random.Range(-5f, 5f), 21), Quaternion.identity);
                      
                         break;
                     case 7:
-                        float xx7 = Random.Range(-4f, 4f);
-                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(xx7, 20), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(Random.Range(-4f, 4f), 20), Quaternion.identity);
                        
                         break;
                     case 8:
-                        float xx8 = Random.Range(-4f, 4f);
-                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(xx8, 20), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(Random.Range(-4f, 4f), 20), Quaternion.identity);
                        
                         break;
                     case 9:
-                        float xx9 = Random.Range(-4f, 4f);
-                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(xx9, 21), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles1[r], new Vector2(Random.Range(-4f, 4f), 21), Quaternion.identity);
                        
                         break;
                 }
@@ -237,53 +227,43 @@ public class RatiosControll : MonoBehaviour
                 switch(r)
                 {
                     case 0:
-                        float xxx = Random.Range(-5f, 5f);
-                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(xxx, 20), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(Random.Range(-5f, 5f), 20), Quaternion.identity);
                        
                         break;
                     case 1:
-                        float xx1 = Random.Range(-4.0f, 4f);
-                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(xx1, 20), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(Random.Range(-4.0f, 4f), 20), Quaternion.identity);
                        
                         break;
                     case 2:
-                        float xx2 = Random.Range(-4f, 4f);
-                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(xx2, 21), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(Random.Range(-4f, 4f), 21), Quaternion.identity);
                       
                         break;
                     case 3:
-                        float xx3 = Random.Range(-2.5f, 2.5f);
-                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(xx3, 20), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(Random.Range(-2.5f, 2.5f), 20), Quaternion.identity);
                        
                         break;
                     case 4:
-                        float xx4 = Random.Range(-4f, 4f);
-                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(xx4, 17), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(Random.Range(-4f, 4f), 17), Quaternion.identity);
                      
                         break;
                     case 5:
-                        float xx5 = Random.Range(-0.5f, 0.5f);
-                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(xx5, 19), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(Random.Range(-0.5f, 0.5f), 19), Quaternion.identity);
                     
                         break;
                     case 6:
-                        float xx6 = Random.Range(-1f, 1f);
-                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(xx6, 20), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(Random.Range(-1f, 1f), 20), Quaternion.identity);
                       
                         break;
                     case 7:
-                        float xx7 = Random.Range(-3f, 3f);
-                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(xx7, 21), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(Random.Range(-3f, 3f), 21), Quaternion.identity);
                       
                         break;
                     case 8:
-                        float xx8 = Random.Range(-4f, 4f);
-                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(xx8, 17), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(Random.Range(-4f, 4f), 17), Quaternion.identity);
                       
                         break;
                     case 9:
-                        float xx9 = Random.Range(-4f, 4f);
-                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(xx9, 17), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles2[r], new Vector2(Random.Range(-4f, 4f), 17), Quaternion.identity);
                     
                         break;
                 }
@@ -292,53 +272,43 @@ public class RatiosControll : MonoBehaviour
                 switch (r)
                 {
                     case 0:
-                        float xxx = Random.Range(-2f, 2f);
-                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(xxx, 19), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(Random.Range(-2f, 2f), 19), Quaternion.identity);
                         
                         break;
                     case 1:
-                        float xx1 = Random.Range(-3.0f, 3f);
-                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(xx1,21), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(Random.Range(-3.0f, 3f),21), Quaternion.identity);
                        
                         break;
                     case 2:
-                        float xx2 = Random.Range(-2f, 0f);
-                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(xx2, 17), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(Random.Range(-2f, 0f), 17), Quaternion.identity);
                      
                         break;
                     case 3:
-                        float xx3 = Random.Range(-5f, 5f);
-                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(xx3, 19), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(Random.Range(-5f, 5f), 19), Quaternion.identity);
                        
                         break;
                     case 4:
-                        float xx4 = Random.Range(-2f, 2f);
-                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(xx4, 20), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(Random.Range(-2f, 2f), 20), Quaternion.identity);
                       
                         break;
                     case 5:
-                        float xx5 = 0;
-                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(xx5, 19), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(0, 19), Quaternion.identity);
                        
                         break;
                     case 6:
-                        float xx6 = Random.Range(-3f, 3f);
-                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(xx6, 22), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(Random.Range(-3f, 3f), 22), Quaternion.identity);
                        
                         break;
                     case 7:
-                        float xx7 = Random.Range(-3f, 3f);
-                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(xx7, 22), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(Random.Range(-3f, 3f), 22), Quaternion.identity);
                       
                         break;
                     case 8:
-                        float xx8 = Random.Range(-5f, 5f);
-                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(xx8, 17), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(Random.Range(-5f, 5f), 17), Quaternion.identity);
                        
                         break;
                     case 9:
-                        float xx9 = Random.Range(-3f, 3f);
-                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(xx9, 19), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles3[r], new Vector2(Random.Range(-3f, 3f), 19), Quaternion.identity);
                       
                         break;
                 }
@@ -347,53 +317,43 @@ public class RatiosControll : MonoBehaviour
                 switch (r)
                 {
                     case 0:
-                        float xxx = Random.Range(-4f, 4f);
-                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(xxx, 21), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(Random.Range(-4f, 4f), 21), Quaternion.identity);
                      
                         break;
                     case 1:
-                        float xx1 = Random.Range(-1f, 1f);
-                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(xx1, 17), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(Random.Range(-1f, 1f), 17), Quaternion.identity);
                        
                         break;
                     case 2:
-                        float xx2 = Random.Range(-1f, 1f);
-                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(xx2, 23), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(Random.Range(-1f, 1f), 23), Quaternion.identity);
                       
                         break;
                     case 3:
-                        float xx3 = Random.Range(-1f, 1f);
-                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(xx3, 18), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(Random.Range(-1f, 1f), 18), Quaternion.identity);
                       
                         break;
                     case 4:
-                        float xx4 = Random.Range(-1f, 1f);
-                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(xx4, 21), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(Random.Range(-1f, 1f), 21), Quaternion.identity);
                         
                         break;
                     case 5:
-                        float xx5 = Random.Range(-1f, 1f);
-                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(xx5, 17), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(Random.Range(-1f, 1f), 17), Quaternion.identity);
                       
                         break;
                     case 6:
-                        float xx6 = Random.Range(-2f, 2f);
-                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(xx6, 22), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(Random.Range(-2f, 2f), 22), Quaternion.identity);
                      
                         break;
                     case 7:
-                        float xx7 = Random.Range(-2f, 2f);
-                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(xx7, 18), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(Random.Range(-2f, 2f), 18), Quaternion.identity);
                        
                         break;
                     case 8:
-                        float xx8 = Random.Range(-2f, 2f);
-                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(xx8, 19), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(Random.Range(-2f, 2f), 19), Quaternion.identity);
                       
                         break;
                     case 9:
-                        float xx9 = Random.Range(-2f, 2f);
-                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(xx9, 19), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles4[r], new Vector2(Random.Range(-2f, 2f), 19), Quaternion.identity);
                       
                         break;
                 }
@@ -402,54 +362,44 @@ public class RatiosControll : MonoBehaviour
                 switch (r)
                 {
                     case 0:
-                        float xxx = Random.Range(-4f, 4f);
-                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(xxx, 26), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(Random.Range(-4f, 4f), 26), Quaternion.identity);
                     
                         break;
                     case 1:
                         // Most stage 5 patterns spawn centred at x 0 with no random offset.
-                        float xx1 = 0;
-                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(xx1, 18), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(0, 18), Quaternion.identity);
                        
                         break;
                     case 2:
-                        float xx2 = 0;
-                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(xx2, 21), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(0, 21), Quaternion.identity);
                        
                         break;
                     case 3:
-                        float xx3 = 0;
-                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(xx3, 21), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(0, 21), Quaternion.identity);
                        
                         break;
                     case 4:
-                        float xx4 = 0;
-                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(xx4, 17), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(0, 17), Quaternion.identity);
                       
                         break;
                     case 5:
-                        float xx5 =0;
-                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(xx5, 20), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(0, 20), Quaternion.identity);
                       
                         break;
                     case 6:
-                        float xx6 = 0;
-                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(xx6, 18), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(0, 18), Quaternion.identity);
                       
                         break;
                     case 7:
-                        float xx7 = Random.Range(-1f, 1f);
-                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(xx7, 19), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(Random.Range(-1f, 1f), 19), Quaternion.identity);
                       
                         break;
                     case 8:
-                        float xx8 = 0;
-                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(xx8, 21), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(0, 21), Quaternion.identity);
                      
                         break;
                     case 9:
-                        float xx9 = Random.Range(-1f, 1f);
-                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(xx9, 20), Quaternion.identity);
+                        Instantiate(StagesController.instance.coinStyles5[r], new Vector2(Random.Range(-1f, 1f), 20), Quaternion.identity);
                      
                         break;
                 }
