@@ -102,8 +102,7 @@ public class AdsController : MonoBehaviour
     {
         currentDate = DateTime.Now;
 
-        long temp = Convert.ToInt64(tempDate); 
-        DateTime oldDate = DateTime.FromBinary(temp); // перевод последней даты в дату
+        DateTime oldDate = DateTime.FromBinary(Convert.ToInt64(tempDate)); // перевод последней даты в дату
         
         return (float)(currentDate - oldDate).TotalSeconds; // сравнение дат
         
@@ -178,7 +177,7 @@ public class AdsController : MonoBehaviour
         GameController.instance.IntStats.SetActive(true);
         GameController.instance.IntShop.SetActive(true);
         AnimationController.instance.ShopDoor.gameObject.SetActive(true);
-        GameController.instance.isRewardingMenu = false; ;
+        GameController.instance.isRewardingMenu = false;
         menuAdWindow.SetActive(false);
         MenuAdsButtonAnim.SetBool("Show", false);
         MenuAdsButtonAnim.SetBool("Hide", true);

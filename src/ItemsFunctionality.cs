@@ -374,8 +374,7 @@ public class ItemsFunctionality : MonoBehaviour
         else
         {
             Vector2 position = GameObject.FindGameObjectWithTag("Stage1PlaneIndicator").transform.position;
-            float y = Mathf.Lerp(position.y, GameController.instance.balloon.transform.position.y - 0f, 0.012f);
-            position.y = y;
+            position.y = Mathf.Lerp(position.y, GameController.instance.balloon.transform.position.y, 0.012f);
             GameObject.FindGameObjectWithTag("Stage1PlaneIndicator").transform.position = position;
         }
     }

@@ -95,7 +95,7 @@ public class PaintingControll : MonoBehaviour
         {
             // Assumes exactly one spawned item is active; if none is, Find returns null and this
             // line throws.
-            BalonControll previousController = System.Array.Find(balon, n => { bool condition = true; return n.GetComponent<BalonControll>().isActive == condition; }).GetComponent<BalonControll>();
+            BalonControll previousController = System.Array.Find(balon, n => n.GetComponent<BalonControll>().isActive).GetComponent<BalonControll>();
             previousController.isActive = false;
             colorStatus[previousController.id] = 1;
             colorStatus[id] = 2;
