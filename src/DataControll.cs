@@ -200,12 +200,11 @@ public class DataControll : MonoBehaviour
     {
 
         // The per-quest progress is copied into the id-keyed dictionaries before they are stored.
-        // The ids are cast to int and used as keys, so two quests with the same id share one
-        // entry.
+        // The ids are the keys, so two quests with the same id share one entry.
         foreach (QuestObject currentQuest in QuestManager.instance.quests)
         {
-            QuestManager.instance.questAmountDict[(int)currentQuest.id] = currentQuest.currentAmount;
-            QuestManager.instance.questFloatAmountDict[(int)currentQuest.id] = currentQuest.currentAmountFloat;
+            QuestManager.instance.questAmountDict[currentQuest.id] = currentQuest.currentAmount;
+            QuestManager.instance.questFloatAmountDict[currentQuest.id] = currentQuest.currentAmountFloat;
         }
 
         saveData.coin = sData.coinsGD;

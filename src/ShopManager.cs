@@ -284,12 +284,12 @@ public class ShopManager : MonoBehaviour
     /// Makes one card per item under content. Call CloseItems first, or old cards remain alongside
     /// the new ones.
     /// </summary>
-    public void SetItems(ShopItemObject[] shopItems)
+    public void SetItems(ShopItemObject[] items)
     {
-        for (int i = 0; i < shopItems.Length; i++)
+        for (int i = 0; i < items.Length; i++)
         {
             ShopItem item = Instantiate(shopItem, content.transform).GetComponent<ShopItem>();
-            ShopItemObject itemObj = shopItems[i];
+            ShopItemObject itemObj = items[i];
 
             // A gadget's button set depends only on its status: buy (greyed if unaffordable),
             // equip, or equipped with unequip.

@@ -98,16 +98,16 @@ public class StatManager : MonoBehaviour
     public void GenerateItems()
     {
         // The order of these adds sets each statistic's id. The loop below runs to images.Length,
-        // which must not exceed these eight entries. The casts drop any fractional part.
+        // which must not exceed these eight entries. The cast drops the distance's fractional part.
         statsAmount.Clear();
         statsAmount.Add((int)sData.distancePassedGS);
         statsAmount.Add(sData.coinsEarnGS);
         statsAmount.Add(sData.starsGS);
-        statsAmount.Add((int)sData.flightsGS);
+        statsAmount.Add(sData.flightsGS);
         statsAmount.Add(sData.missionCompletedGS);
-        statsAmount.Add((int)sData.successfulGradientPassedGS);
+        statsAmount.Add(sData.successfulGradientPassedGS);
         statsAmount.Add(sData.coinsSpentGS);
-        statsAmount.Add((int)sData.nearBombGS);
+        statsAmount.Add(sData.nearBombGS);
 
         // Removes the quest level built by an earlier opening before a new one is made.
         var starLevels = GameObject.FindGameObjectsWithTag("QuestLevel");
@@ -117,10 +117,10 @@ public class StatManager : MonoBehaviour
         }
 
         QuestManager.instance.needStar = QuestManager.instance.currentLvlStar;
-        GameObject Lvl = Instantiate(questLevel,statObj.transform);
-        Lvl.transform.localPosition = new Vector2(0,356.5f);
+        GameObject levelRef = Instantiate(questLevel,statObj.transform);
+        levelRef.transform.localPosition = new Vector2(0,356.5f);
         // Adds stars until the count reaches the earned total. A total of zero adds none.
-        while (Lvl.GetComponent<QuestLevel>().currentStar < QuestManager.instance.needStar)
+        while (levelRef.GetComponent<QuestLevel>().currentStar < QuestManager.instance.needStar)
         {
             
             
@@ -128,27 +128,27 @@ public class StatManager : MonoBehaviour
             // position 7/5 = 1 with sprite 7%5 = 2.
             if (QuestManager.instance.currentLvl != 4 && QuestManager.instance.currentLvl != 10)
             {
-                GameObject starRef = Instantiate(QuestManager.instance.star, Lvl.transform);
-                starRef.transform.localPosition = SpawnStar.instance.starsPosition[QuestManager.instance.currentLvl][Lvl.GetComponent<QuestLevel>().currentStar];
-                Lvl.GetComponent<QuestLevel>().currentStar += 1;
+                GameObject starRef = Instantiate(QuestManager.instance.star, levelRef.transform);
+                starRef.transform.localPosition = SpawnStar.instance.starsPosition[QuestManager.instance.currentLvl][levelRef.GetComponent<QuestLevel>().currentStar];
+                levelRef.GetComponent<QuestLevel>().currentStar += 1;
             }
             else
             {
-                var starXY = SpawnStar.instance.starsPosition[QuestManager.instance.currentLvl][Lvl.GetComponent<QuestLevel>().currentStar / 5];
+                var starXY = SpawnStar.instance.starsPosition[QuestManager.instance.currentLvl][levelRef.GetComponent<QuestLevel>().currentStar / 5];
 
-                GameObject STAR = Instantiate(SpawnStar.instance.smallStarsWithoutAnim[Lvl.GetComponent<QuestLevel>().currentStar % 5], Lvl.transform);
+                GameObject starRef = Instantiate(SpawnStar.instance.smallStarsWithoutAnim[levelRef.GetComponent<QuestLevel>().currentStar % 5], levelRef.transform);
 
-                STAR.transform.localPosition = starXY;
+                starRef.transform.localPosition = starXY;
 
 
-                Lvl.GetComponent<QuestLevel>().currentStar += 1;
+                levelRef.GetComponent<QuestLevel>().currentStar += 1;
             }
         }
         // The sprite and name arrays are indexed from currentLvl - 1, while starsPosition is
         // indexed by currentLvl itself.
-        Lvl.GetComponent<Image>().sprite = QuestManager.instance.questLevelSprites[QuestManager.instance.currentLvl-1];
+        levelRef.GetComponent<Image>().sprite = QuestManager.instance.questLevelSprites[QuestManager.instance.currentLvl-1];
         Debug.Log(QuestManager.instance.currentLvl - 1);
-        Lvl.GetComponent<QuestLevel>().LevelText.text = QuestManager.instance.questLevelNames[QuestManager.instance.currentLvl - 1];
+        levelRef.GetComponent<QuestLevel>().LevelText.text = QuestManager.instance.questLevelNames[QuestManager.instance.currentLvl - 1];
         for (int i = 0; i < images.Length; i++)
         {
             SpawnItem(i);
