@@ -8,9 +8,9 @@ public class CenterTrigger : MonoBehaviour
         // the flag.
         if (collider2d.tag == "GR4_Moving")
         {
-            StagesController.instance.gradient4IsSwipped = true;
+            StagesController.instance.gradient4InHitWindow = true;
         }
         else
-            StagesController.instance.gradient4IsSwipped = false;
+            StagesController.instance.gradient4InHitWindow = false;
     }
 }

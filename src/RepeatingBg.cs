@@ -35,7 +35,7 @@ public class RepeatingBg : MonoBehaviour
 
             StagesController.instance.isGradient = true;
 
-            StagesController.instance.flag = false;
+            StagesController.instance.gradientStarted = false;
 
             BgControllerGp.instance.counter++;
             Debug.Log("ISGRADIENT couter = " + BgControllerGp.instance.counter);

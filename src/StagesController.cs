@@ -115,7 +115,7 @@ public class StagesController : MonoBehaviour
     int randIntWind1 = 1;
     int randIntIndicator1 = 1;
 
-    public bool flag;
+    public bool gradientStarted;
 
     public bool arrowAllowed = true;
     public bool gradient4NeedMove = true;
@@ -130,7 +130,7 @@ public class StagesController : MonoBehaviour
 
     public bool gradientChallangeCompleted;
     [HideInInspector]
-    public bool gradient4IsSwipped;
+    public bool gradient4InHitWindow;
     public bool gradient3ArrowSpawned;
     public bool gradient3NeedMove;
     public bool gradient3CanSwipe;
@@ -174,7 +174,7 @@ public class StagesController : MonoBehaviour
     float stage1PlaneIndicatorPosX = 0;
     float stage1PlanePosX = 0;
     float stage1PlaneSpeed = 0;
-    int gradient3SwipeCounter;
+    int gradient3SwipeDirection;
     private int gradient3RandArrow;
 
     bool coinGap;
@@ -432,12 +432,12 @@ public class StagesController : MonoBehaviour
 
         balanceIndicator = GameObject.FindGameObjectWithTag("BalanceIndicator");
         balanceZone = GameObject.FindGameObjectWithTag("BalanceZone");
-        Vector2 indicatorX = balanceIndicator.transform.position;
+        Vector2 indicatorPos = balanceIndicator.transform.position;
         // Maps the balloon's x onto the indicator's range with a 12/14 ratio. For example, a
         // balloon at x 7 gives a target of 6, and the indicator moves 3% of the way there each
         // frame.
-        indicatorX.x = Mathf.Lerp(indicatorX.x, (12f / 14f) * GameController.instance.balloon.transform.position.x, 0.03f);
-        balanceIndicator.transform.position = indicatorX;
+        indicatorPos.x = Mathf.Lerp(indicatorPos.x, (12f / 14f) * GameController.instance.balloon.transform.position.x, 0.03f);
+        balanceIndicator.transform.position = indicatorPos;
 
         if (needTimerForBalance1 <= 0)
         {
@@ -488,11 +488,10 @@ public class StagesController : MonoBehaviour
             gradient2BombsSpawned = true;
             // One chance in five of the centred triple bomb, otherwise the double bomb at a random
             // x. A new group spawns about every 1.6 s.
-            int temp = Random.Range(0, 5);
-            if (temp == 0)
+            int groupRoll = Random.Range(0, 5);
+            if (groupRoll == 0)
             {
-                float randX = 0;
-                Instantiate(GR2_Triple, new Vector2(randX, 25), Quaternion.identity);
+                Instantiate(GR2_Triple, new Vector2(0, 25), Quaternion.identity);
             }
             else
             {
@@ -572,11 +571,11 @@ public class StagesController : MonoBehaviour
         GameObject moveArrow = Instantiate(gradient3Arrows[gradient3RandArrow], new Vector2(-5.5f, 11), Quaternion.identity);
         GameObject movePart = GameObject.FindGameObjectWithTag("GR3_MovePart");
 
-        foreach(GameObject temp in GameObject.FindGameObjectsWithTag("GR3_Arrow"))
+        foreach(GameObject arrow in GameObject.FindGameObjectsWithTag("GR3_Arrow"))
         {
-            Color col = temp.GetComponent<SpriteRenderer>().color;
+            Color col = arrow.GetComponent<SpriteRenderer>().color;
                 col.a = 0;
-            temp.GetComponent<SpriteRenderer>().color = col;
+            arrow.GetComponent<SpriteRenderer>().color = col;
         }
 
         // The loop can overshoot 0 by one frame's movement, so the positions are snapped back to
@@ -657,13 +656,13 @@ public class StagesController : MonoBehaviour
             {
                 if (fingerEnd.x - fingerStart.x > 30f && !gradient3Swipped)                              //right
                 {
-                    gradient3SwipeCounter = 1;
+                    gradient3SwipeDirection = 1;
                     gradient3Swipped = true;
                 }
 
                 if (fingerEnd.x - fingerStart.x < -30f && !gradient3Swipped)
                 {
-                    gradient3SwipeCounter = 3;
+                    gradient3SwipeDirection = 3;
                     gradient3Swipped = true;
                 }
             }
@@ -671,13 +670,13 @@ public class StagesController : MonoBehaviour
             {
                 if (fingerEnd.y - fingerStart.y > 30f && !gradient3Swipped)                              //up
                 {
-                    gradient3SwipeCounter = 0;
+                    gradient3SwipeDirection = 0;
                     gradient3Swipped = true;
                 }
 
                 if (fingerEnd.y - fingerStart.y < -30f && !gradient3Swipped)
                 {
-                    gradient3SwipeCounter = 2;
+                    gradient3SwipeDirection = 2;
                     gradient3Swipped = true;
                 }
             }
@@ -688,7 +687,7 @@ public class StagesController : MonoBehaviour
             // showResult makes sure each touch is scored only once. A correct swipe adds to the
             // streak. A wrong swipe saves the streak as a best if it beats the record, then resets
             // it to zero.
-            if (gradient3SwipeCounter == gradient3RandArrow && showResult && gradient3Swipped)
+            if (gradient3SwipeDirection == gradient3RandArrow && showResult && gradient3Swipped)
             {
                 rightSwipeGR3 = true;
                 StartCoroutine(MovePartIn());
@@ -698,7 +697,7 @@ public class StagesController : MonoBehaviour
                 BoxesController.instance.PaintNext();
                 Debug.Log("RightArrow");
             }
-            if (gradient3SwipeCounter != gradient3RandArrow && showResult && gradient3Swipped)
+            if (gradient3SwipeDirection != gradient3RandArrow && showResult && gradient3Swipped)
             {
                 if (maxSuccSwipesGR3 > sData.maxSuccessfulSwipesInRowPR_GR3)
                 {
@@ -799,11 +798,11 @@ public class StagesController : MonoBehaviour
         if (GR4_moving.transform.position.x <= GR4_moving.GetComponent<BoxCollider2D>().size.x / 2f
             && GR4_moving.transform.position.x >= -GR4_moving.GetComponent<BoxCollider2D>().size.x / 2f)
         {
-            gradient4IsSwipped = true;
+            gradient4InHitWindow = true;
         }
         else
         {
-            gradient4IsSwipped = false;
+            gradient4InHitWindow = false;
         }
 
         if (Input.GetMouseButtonDown(0))
@@ -830,7 +829,7 @@ public class StagesController : MonoBehaviour
         }
         if (Input.GetMouseButtonUp(0))
         {
-            if (gradient4IsSwipped && gradient4Swipped)
+            if (gradient4InHitWindow && gradient4Swipped)
             {
                 Debug.Log("RIGHT");
                 // The counter never goes below zero. Reaching exactly zero finishes gradient 4.
@@ -867,7 +866,7 @@ public class StagesController : MonoBehaviour
                     StartCoroutine(GR4TextWait());
                 }
             }
-            if (!gradient4IsSwipped && gradient4Swipped)
+            if (!gradient4InHitWindow && gradient4Swipped)
             {
                 // A miss adds back twice the current level in swipes. For example, a miss at level
                 // 2 adds 4.
@@ -927,9 +926,9 @@ public class StagesController : MonoBehaviour
     /// Sets the collider width for each level. Level 4 has no case, so its sprite keeps the level-3
     /// collider.
     /// </summary>
-    void ResetCollider(int counter)
+    void ResetCollider(int level)
     {
-        switch (counter)
+        switch (level)
         {
             case 0:
                 GameObject.FindGameObjectWithTag("GR4_Moving").GetComponent<BoxCollider2D>().size = new Vector2(5.95f, 0.8f);
@@ -1093,8 +1092,8 @@ public class StagesController : MonoBehaviour
         }
         // The siavo spawns only half of the time and never during a gradient. Either way the flag
         // is cleared, so a new wait starts on the next frame of stage 4.
-        int isSpawn = Random.Range(0, 2);
-        if (isSpawn == 1 && !onGradient)
+        int spawnRoll = Random.Range(0, 2);
+        if (spawnRoll == 1 && !onGradient)
         {
             int randType = Random.Range(0, 5);
             Instantiate(siavoTypes[randType], new Vector2(0, 40), Quaternion.identity);
@@ -1403,7 +1402,7 @@ public class StagesController : MonoBehaviour
     /// </summary>
     public IEnumerator UnpauseTimer()
     {
-        timerUnpauseText.gameObject.SetActive(true);
+        timerUnpauseText.SetActive(true);
         float timer = 4;
         while (timer > 1 && !GameController.instance.isPause)
         {
@@ -1412,31 +1411,31 @@ public class StagesController : MonoBehaviour
             timer -= 0.05f;
             yield return null;
         }
-        timerUnpauseText.gameObject.SetActive(false);
+        timerUnpauseText.SetActive(false);
 
         // If the player paused during the countdown, the game stays frozen instead of resuming.
         if (!GameController.instance.isPause)
         {
             Time.timeScale = 1;
-            timerUnpauseText.gameObject.SetActive(false);
+            timerUnpauseText.SetActive(false);
         }
         else
         {
-            timerUnpauseText.gameObject.SetActive(false);
+            timerUnpauseText.SetActive(false);
             Time.timeScale = 0;
         }
     }
 
     /// <summary>
-    /// Starts a gradient when the background counter is even and isGradient is set. flag keeps this
-    /// to once per gradient, and nothing shown here resets flag. When stageUpSingle is true, no
-    /// gradient coroutines start, so isGradient stays set until other code clears it.
+    /// Starts a gradient when the background counter is even and isGradient is set. gradientStarted
+    /// keeps this to once per gradient, and nothing shown here resets it. When stageUpSingle is
+    /// true, no gradient coroutines start, so isGradient stays set until other code clears it.
     /// </summary>
     void StageChanger()
     {
-        if (BgControllerGp.instance.counter % 2 == 0 && isGradient && !flag)
+        if (BgControllerGp.instance.counter % 2 == 0 && isGradient && !gradientStarted)
         {
-            flag = true;
+            gradientStarted = true;
             startScore = GameController.instance.score;
             RandomSpawner.instance.isSpawn = false;
             if (!GameController.instance.stageUpSingle)

@@ -10,11 +10,11 @@ public class ZoneTriggerEnterGR1 : MonoBehaviour {
             // is applied here.
             StagesController.instance.needTimerForBalance1 -= Time.deltaTime;
 
-            StagesController.instance.gradient4IsSwipped = true;
+            StagesController.instance.gradient4InHitWindow = true;
         }
         else
         {
-            StagesController.instance.gradient4IsSwipped = false;
+            StagesController.instance.gradient4InHitWindow = false;
         }
 
     }

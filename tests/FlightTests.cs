@@ -294,7 +294,7 @@ public class FlightTests : GameTest
         ReachTheZone();
         for (int hits = 0; hits < 3; hits++)
         {
-            RunUntil(() => stages.gradient4IsSwipped, 5f);
+            RunUntil(() => stages.gradient4InHitWindow, 5f);
             Host.Swipe(0f, 300f);
         }
         Assert.Equal("12", stages.GR4_CounterText.text);
