@@ -93,7 +93,7 @@ public class GameController : MonoBehaviour
 
     public GameObject menuBg;
 
-    float time = 0;
+    float deathDropTimer = 0;
 
     private float startWindTime = 0;
 
@@ -255,7 +255,7 @@ public class GameController : MonoBehaviour
             if (pastDeathWaiting == false)
             {
                 pastDeathWaiting = true;
-                time = 0;
+                deathDropTimer = 0;
                 StartCoroutine(WaitForDeath());
             }
 
@@ -379,7 +379,7 @@ public class GameController : MonoBehaviour
     public void GamePlay()
     {
         questInfoSend = false;
-        ChecklFlytingSpeed();
+        CheckFlyingSpeed();
         DoubleClickLeft();
         DoubleClickRight();
 
@@ -639,18 +639,15 @@ public class GameController : MonoBehaviour
             // Each frame, the downward speed is forced to 40 until the balloon is below -19.
             if (balloon.transform.position.y > -19)
             {
-                balloon.velocity = Vector2.zero;
-                Vector2 velocity = balloon.velocity;
-                velocity.y -= 40;
-                balloon.velocity = velocity;
+                balloon.velocity = new Vector2(0, -40);
             }
             else
             {
                 // After 0.3 s below -19, the balloon is pinned at -19 and gameplay ends, so the
                 // death screen can show.
-                time += Time.deltaTime;
+                deathDropTimer += Time.deltaTime;
 
-                if (time >= 0.3f)
+                if (deathDropTimer >= 0.3f)
                 {
                     gamePlay = false;
                     dieReady = true;
@@ -950,38 +947,38 @@ public class GameController : MonoBehaviour
 
     public void BalloonsRotating()
     {
-        float increasingSpeedRotation = 0;
+        float tiltAngle = 0;
 
         if (balloon.velocity.x < 0)
         {
             // Lerp clamps t to 0..1, so the tilt reaches 45 degrees at a sideways speed of 250. At
             // -125 it is 22.5 degrees. Moving left tilts positive and moving right tilts negative.
-            increasingSpeedRotation = Mathf.Lerp(0, 45,(-balloon.velocity.x) / 250);
+            tiltAngle = Mathf.Lerp(0, 45,(-balloon.velocity.x) / 250);
         }
 
         if (balloon.velocity.x > 0)
         {
-            increasingSpeedRotation = Mathf.Lerp(0, -45, balloon.velocity.x / 250);
+            tiltAngle = Mathf.Lerp(0, -45, balloon.velocity.x / 250);
         }
 
-        if (increasingSpeedRotation != 0)
+        if (tiltAngle != 0)
         {
-            balloon.transform.rotation = Quaternion.Euler(0, 0, increasingSpeedRotation);
+            balloon.transform.rotation = Quaternion.Euler(0, 0, tiltAngle);
         }
         else
         {
             if (balloon.velocity.x < 0)
             {
-                increasingSpeedRotation = Mathf.Lerp(increasingSpeedRotation, 0, balloon.velocity.x / 5);
-                balloon.transform.rotation = Quaternion.Euler(0, 0, increasingSpeedRotation);
+                tiltAngle = Mathf.Lerp(tiltAngle, 0, balloon.velocity.x / 5);
+                balloon.transform.rotation = Quaternion.Euler(0, 0, tiltAngle);
 
 
             }
 
             if (balloon.velocity.x > 0)
             {
-                increasingSpeedRotation = Mathf.Lerp(increasingSpeedRotation, 0, -balloon.velocity.x / 5);
-                balloon.transform.rotation = Quaternion.Euler(0, 0, increasingSpeedRotation);
+                tiltAngle = Mathf.Lerp(tiltAngle, 0, -balloon.velocity.x / 5);
+                balloon.transform.rotation = Quaternion.Euler(0, 0, tiltAngle);
             }
         }
     }
@@ -1330,7 +1327,7 @@ public class GameController : MonoBehaviour
         swipedBottom = false;
     }
 
-    private void ChecklFlytingSpeed()
+    private void CheckFlyingSpeed()
     {
         // A start boost item can push the speed above maxSpeed, and only then is the cap skipped.
         if (flyingSpeed > maxSpeed)
@@ -1806,9 +1803,9 @@ public class GameController : MonoBehaviour
             complete.SetActive(false);
         }
 
-        foreach (GameObject complete in QuestManager.instance.inPauseQuestSlots)
+        foreach (GameObject slot in QuestManager.instance.inPauseQuestSlots)
         {
-            complete.GetComponent<QuestSlot>().completeImage.SetActive(false);
+            slot.GetComponent<QuestSlot>().completeImage.SetActive(false);
         }
 
         AnimationController.instance.smallBalloon.SetActive(false);
