@@ -89,15 +89,15 @@ public class AsteroidLife5 : MonoBehaviour
         // rate.
         if (randRotationSide == 1)
         {
-            float zAcess = transform.rotation.eulerAngles.z;
-            zAcess += rotationScale;
-            transform.eulerAngles = new Vector3(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, zAcess);
+            float zAngle = transform.rotation.eulerAngles.z;
+            zAngle += rotationScale;
+            transform.eulerAngles = new Vector3(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, zAngle);
         }
         if (randRotationSide == 2)
         {
-            float zAcess = transform.rotation.eulerAngles.z;
-            zAcess -= rotationScale;
-            transform.eulerAngles = new Vector3(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, zAcess);
+            float zAngle = transform.rotation.eulerAngles.z;
+            zAngle -= rotationScale;
+            transform.eulerAngles = new Vector3(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, zAngle);
         }
         // The flag makes sure the movement coroutine starts only once.
         if (!startFly)

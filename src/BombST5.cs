@@ -35,9 +35,9 @@ public class BombST5 : MonoBehaviour
     {
         if (randRotationSide == 1)
         {
-            float zAcess = bomb.transform.rotation.eulerAngles.z;
-            zAcess += rotationScale;
-            bomb.transform.eulerAngles = new Vector3(bomb.transform.rotation.eulerAngles.x, bomb.transform.rotation.eulerAngles.y, zAcess);
+            float zAngle = bomb.transform.rotation.eulerAngles.z;
+            zAngle += rotationScale;
+            bomb.transform.eulerAngles = new Vector3(bomb.transform.rotation.eulerAngles.x, bomb.transform.rotation.eulerAngles.y, zAngle);
             // Adds half of the spin step to the horizontal speed every frame, so the drift keeps
             // getting faster while the bomb exists.
             Vector2 velo = GetComponent<Rigidbody2D>().velocity;
@@ -46,9 +46,9 @@ public class BombST5 : MonoBehaviour
         }
         if (randRotationSide == 2)
         {
-            float zAcess = bomb.transform.rotation.eulerAngles.z;
-            zAcess -= rotationScale;
-            bomb.transform.eulerAngles = new Vector3(bomb.transform.rotation.eulerAngles.x, bomb.transform.rotation.eulerAngles.y, zAcess);
+            float zAngle = bomb.transform.rotation.eulerAngles.z;
+            zAngle -= rotationScale;
+            bomb.transform.eulerAngles = new Vector3(bomb.transform.rotation.eulerAngles.x, bomb.transform.rotation.eulerAngles.y, zAngle);
             Vector2 velo = GetComponent<Rigidbody2D>().velocity;
             velo.x += rotationScale / 2f;
             GetComponent<Rigidbody2D>().velocity = velo;

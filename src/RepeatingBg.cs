@@ -46,8 +46,7 @@ public class RepeatingBg : MonoBehaviour
             
         }
         
-            Vector2 skyf = new Vector2(0,128);
-            transform.position = (Vector2)transform.position + skyf;
+            transform.position = (Vector2)transform.position + new Vector2(0,128);
         
     }
 

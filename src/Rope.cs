@@ -77,7 +77,7 @@ public class Rope : MonoBehaviour
 }
 public class RopeCutter : MonoBehaviour
 {
-    int cuttedLink;
+    int cutLinks;
 
     void Update()
     {
@@ -86,11 +86,11 @@ public class RopeCutter : MonoBehaviour
             RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
             if (hit.collider != null && hit.collider.tag == "Link")
             {
-                cuttedLink++;
+                cutLinks++;
                 Destroy(hit.collider.gameObject);
                 // click is set only when the second link is destroyed. Later cuts do not set it
                 // again.
-                if (cuttedLink == 2)
+                if (cutLinks == 2)
                 {
                     GameController.instance.click = true;
                 }
